@@ -7,7 +7,7 @@ namespace MainPage
 {
     internal static class LabelSet
     {
-        internal static void BackGround(Label Control, Uri Source, SolidColorBrush LC)
+        internal static void BackGround(Label Control, Uri Source, SolidColorBrush LC = null)
         {
             ImageBrush Image = new ImageBrush();
             try

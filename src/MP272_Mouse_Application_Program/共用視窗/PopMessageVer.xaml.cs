@@ -157,11 +157,11 @@ namespace MP272_Mouse_Application_Program.共用視窗
                         fs.Close();
                         MainPage.Functions.httpResponse.Close();
                         // Stopping the timer keeps later ticks from reading the closed response.
-                        // GetProduct, CheckROG and CheckDeviceFW then run only after fs has been
+                        // GetProduct, CheckELVAVEL and CheckDeviceFW then run only after fs has been
                         // closed.
                         StartListDevice.Stop();
                         MainPage.Functions.GetProduct();
-                        MainPage.Functions.CheckROG();
+                        MainPage.Functions.CheckELVAVEL();
                         if (MainPage.Define.MouseName != "")
                         {
                             MainPage.Functions.CheckDeviceFW();

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Windows.Input;
-using MP272_Mouse_Application_Program.共用函數;
 using MP272_Mouse_Application_Program;
 using System.Windows;
 using System.Windows.Media;

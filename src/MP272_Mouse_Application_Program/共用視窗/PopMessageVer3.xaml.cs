@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
-using MP272_Mouse_Application_Program.共用函數;
 using MP272_Mouse_Application_Program;
 using System.Windows;
 using System.Windows.Threading;
