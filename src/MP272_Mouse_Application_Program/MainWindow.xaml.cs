@@ -974,6 +974,9 @@ namespace MP272_Mouse_Application_Program
                     }
                 }
             }
+            // 65529 with wParam 1 is relayed by appmessage when the program is started again: the
+            // window is brought forward as the tray icon's Show item does.
+            if (Msg == 65529 && wParam.ToInt32() == 1) { ShowWindow_Click(this, EventArgs.Empty); }
             // handled is never set, so every message still reaches the window's normal processing.
             return IntPtr.Zero;
         }
