@@ -3,7 +3,7 @@
 # "N passed, N failed"; exits non-zero when a test fails or none ran.
 set -eu
 cd "$(dirname "$0")/.."
-dotnet build tests/MP272_Mouse_Application_Program.Tests.csproj -nologo -v q -clp:ErrorsOnly
+dotnet build tests/MP272_Mouse_Application_Program.Tests.csproj -nologo -v q "-clp:ErrorsOnly;NoSummary"
 out=tests/bin/Debug/net48
 # The device stand-in answers the program's setupapi, hid and kernel32 calls.
 gcc -shared -fPIC -o "$out/libhidstub.so" stubs/hid/hidstub.c
