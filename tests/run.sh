@@ -18,6 +18,7 @@ if "<dllmap" not in text:
 PY
 # Paths built with backslashes, as the program builds them, reach the same files here.
 export MONO_IOMAP=all
+rm -f "$out/results.xml"
 mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
   "$out/MP272_Mouse_Application_Program.Tests.dll" -xml "$out/results.xml" || true
 python3 - "$out/results.xml" <<'PY'

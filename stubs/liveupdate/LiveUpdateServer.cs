@@ -41,6 +41,7 @@ namespace Stubs
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
 
         void Answer(NetworkStream Stream)
