@@ -154,29 +154,24 @@ int32_t HidP_GetCaps(intptr_t preparsed, HIDP_CAPS *caps)
     return 0x00110000; /* HIDP_STATUS_SUCCESS */
 }
 
-static BOOLEAN WideString(intptr_t handle, const char *(*pick)(Device *), unsigned char *buffer, uint32_t length)
+static BOOLEAN WideString(const char *s, unsigned char *buffer, uint32_t length)
 {
-    Device *d = FromHandle(handle);
-    const char *s;
     uint32_t i;
-    if (d == NULL) return 0;
-    s = pick(d);
     memset(buffer, 0, length);
     for (i = 0; s[i] && 2 * i + 1 < length; i++) buffer[2 * i] = (unsigned char)s[i];
     return 1;
 }
 
-static const char *Product(Device *d) { return d->product; }
-static const char *Manufacturer(Device *d) { return d->manufacturer; }
-
 BOOLEAN HidD_GetProductString(intptr_t handle, unsigned char *buffer, uint32_t length)
 {
-    return WideString(handle, Product, buffer, length);
+    Device *d = FromHandle(handle);
+    return d != NULL && WideString(d->product, buffer, length);
 }
 
 BOOLEAN HidD_GetManufacturerString(intptr_t handle, unsigned char *buffer, uint32_t length)
 {
-    return WideString(handle, Manufacturer, buffer, length);
+    Device *d = FromHandle(handle);
+    return d != NULL && WideString(d->manufacturer, buffer, length);
 }
 
 BOOLEAN HidD_SetFeature(intptr_t handle, const unsigned char *buffer, uint32_t length)
