@@ -3,7 +3,7 @@
  * MainWindow loads by reflection from <M>\<M>.dll. The window shows which device and language it
  * was opened with, and holds one setting of its own, a check box, with a Save button. Changing the
  * setting leaves unsaved settings and Save stores them; SaveStatusF answers whether any are unsaved.
- * MainWindow creates a new Status for every question, so that state lives in a static field.
+ * MainWindow creates a new Status for every question, so that state lives in static fields.
  */
 using System.Windows;
 using System.Windows.Controls;
