@@ -50,6 +50,21 @@ namespace MP272_Mouse_Application_Program.Tests
         }
 
         [Fact]
+        public void ADroppedMouseWithoutACol03PathKeepsTheOthersCol03Paths()
+        {
+            HidStub_Reset();
+            HidStub_AddDevice(Path("vid_0b05&pid_181a&mi_00"), 0x0b05, 0x181a, 0x1234, 65, "Old", "Vendor", 7);
+            Mouse("vid_0b05&pid_0272", 0x0b05, 0x0272, 0x2901, "GLADIUS");
+            Mouse("vid_12cf&pid_181b", 0x12cf, 0x181b, 0x3400, "SICA");
+            HidStub_AddDevice(Path("vid_0b05&pid_181a&mi_00").Replace("7&2b8e6a6", "8&3c1f2d"), 0x0b05, 0x181a, 0x1234, 65, "Old", "Vendor", 7);
+
+            ArrayList[] Device = HIDFunction.ListForHidDevice();
+
+            Assert.Equal(new object[] { "GLADIUS", "SICA" }, Device[1].ToArray());
+            Assert.Equal(new object[] { Path("vid_0b05&pid_0272&mi_01&col03"), Path("vid_12cf&pid_181b&mi_01&col03") }, Device[6].ToArray());
+        }
+
+        [Fact]
         public void WithNoMouseEveryListIsEmpty()
         {
             HidStub_Reset();
@@ -70,12 +85,31 @@ namespace MP272_Mouse_Application_Program.Tests
             Assert.True(Functions.SetFeature(new byte[] { 0x0C, 0xC4, 0x08 }, Col03));
             Assert.Equal(3, HidStub_Sent(Col03, Sent, 3));
             Assert.Equal(new byte[] { 0x0C, 0xC4, 0x08 }, Sent);
+            byte[] Report = new byte[65];
+            Assert.Equal(65, HidStub_Sent(Col03, Report, 65));
+            Assert.All(Report.Skip(3), Byte => Assert.Equal(0, Byte));
 
             byte[] FWVer = Functions.GetFeature(12, Col03, 9);
             Assert.Equal(176, FWVer[0]);
             Assert.Equal(7, FWVer[3]);
 
             Assert.False(Functions.SetFeature(new byte[] { 0x0C, 0xDF, 0x00 }, ""));
+        }
+
+        [Fact]
+        public void TheMouseGuidIsReadFromItsOwnAddress()
+        {
+            HidStub_Reset();
+            Mouse("vid_0b05&pid_0272", 0x0b05, 0x0272, 0x2901, "GLADIUS");
+            string Col03 = Path("vid_0b05&pid_0272&mi_01&col03");
+            HIDFunction.ListForHidDevice();
+            byte[] Report = new byte[65];
+
+            Functions.ReadMouseGuid(0x100, 0x100, Col03);
+
+            Assert.Equal(65, HidStub_Sent(Col03, Report, 65));
+            Assert.Equal(0x00, Report[Functions.MReadL]);
+            Assert.Equal(0x01, Report[Functions.MWriteH]);
         }
     }
 }

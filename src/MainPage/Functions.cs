@@ -306,7 +306,7 @@ namespace MainPage
             {
                 if (!File.Exists(Define.ISPDLL))
                 {
-                    new FileStream(Define.ISPDLL, FileMode.OpenOrCreate);
+                    new FileStream(Define.ISPDLL, FileMode.OpenOrCreate).Close();
                     File.Exists(Define.ISPDLL);
                 }
             }
@@ -320,6 +320,7 @@ namespace MainPage
             if (DevicePath.ToString().Length > 0)
             {
                 HIDFunction.GetDevice(DevicePath, 0);
+                Array.Resize(ref SFBuffer, Math.Max(SFBuffer.Length, HIDFunction.OpenCapabilities.FeatureReportByteLength));
                 result = NativeMethods.HidD_SetFeature(HIDFunction.OpenHIDHandle, SFBuffer, Convert.ToUInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength));
                 Functions.DelayTime(Define.CommandDelay);
                 Functions.CloseHandle(HIDFunction.OpenHIDHandle);
@@ -340,6 +341,7 @@ namespace MainPage
                 {
                     i++;
                     HIDFunction.GetDevice(DevicePath, 0);
+                    Array.Resize(ref SFBuffer, Math.Max(SFBuffer.Length, HIDFunction.OpenCapabilities.FeatureReportByteLength));
                     result = NativeMethods.HidD_SetFeature(HIDFunction.OpenHIDHandle, SFBuffer, Convert.ToUInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength));
                     CloseHandle(HIDFunction.OpenHIDHandle);
                     DelayTime(150);
@@ -777,13 +779,13 @@ namespace MainPage
                         usUsagePage = 0x01,//HID_USAGE_PAGE_GENERIC,
                         usUsage = 0x02,//HID_USAGE_GENERIC_MOUSE,
                         dwFlags = 0x00000001,
-                        hwndTarget =Handle
+                        hwndTarget = IntPtr.Zero
                     },
                     new RawHIDInput.RAWINPUTDEV {
                         usUsagePage = 0x01,//HID_USAGE_PAGE_GENERIC,
                         usUsage = 0x06,//HID_USAGE_GENERIC_KEYBOARD,
                         dwFlags = 0x00000001,
-                        hwndTarget =Handle
+                        hwndTarget = IntPtr.Zero
                     }
                 };
 
@@ -807,8 +809,8 @@ namespace MainPage
                     new RawHIDInput.RAWINPUTDEV {
                         usUsagePage = 0x08,
                         usUsage = 0x4b,                        
-                        dwFlags = 0x00000100,
-                        hwndTarget =Handle
+                        dwFlags = 0x00000001,
+                        hwndTarget = IntPtr.Zero
                     }
                                 
                 };
@@ -890,7 +892,7 @@ namespace MainPage
             string[] ReadGuid = new string[4];
             for (int Count = 0; (HighAdd - LowAdd + 1) > Count; Count++)
             {
-                ReadGuid = ReadWriteByte(Calculate32BITToString(((Count + LowAdd) % 256) + ((Count + LowAdd) / 256), 0), "00", DevicePath, 0, 2);
+                ReadGuid = ReadWriteByte(Calculate32BITToString((Count + LowAdd) % 256, (Count + LowAdd) / 256), "00", DevicePath, 0, 2);
                 Guid = Guid + ReadGuid[0];
             }
             return Guid;
@@ -905,7 +907,7 @@ namespace MainPage
             {
                 Cmd = 0x06;
             }
-            else if (HIDFunction.Attributes.VersionNumber >= 2200 && HIDFunction.Attributes.VersionNumber <= 0x2299)
+            else if (HIDFunction.Attributes.VersionNumber >= 0x2200 && HIDFunction.Attributes.VersionNumber <= 0x2299)
             {
                 Cmd = 0x07;
             }
@@ -1672,7 +1674,7 @@ namespace MainPage
                 }
                 catch (System.SystemException)
                 {
-                    Define.HTTPFWUpdate = false;
+                    Define.HTTPDriverUpdate = false;
                 }
             }
         }
@@ -1747,7 +1749,7 @@ namespace MainPage
                 }
                 catch (System.SystemException)
                 {
-                    Define.HTTPFWUpdate = false;
+                    Define.HTTPAPUpdate = false;
                 }
             }
         }

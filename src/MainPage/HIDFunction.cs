@@ -198,7 +198,7 @@ namespace MainPage
 
             // Keeps a device only if its version number is in SNAry; e.g. 0x2901 matches at j = 0,
             // whereas a version matching none removes index i from str1 and all five lists
-            // together, and from strKB when it has entries.
+            // together, and from strKB the first col03 path of the same VID and PID, if any.
             for (int i = 0; i < str1.Count; i++)
             {
                 for (int j = 0; j < ShareCode.SNAry.Length; j++)
@@ -209,16 +209,20 @@ namespace MainPage
                     }
                     else if (j + 1 == ShareCode.SNAry.Length)
                     {
+                        for (int k = 0; k < strKB.Count; k++)
+                        {
+                            if (strKB[k].ToString().StartsWith(str1[i].ToString().Remove(str1[i].ToString().IndexOf("&mi_00"))))
+                            {
+                                strKB.RemoveAt(k);
+                                break;
+                            }
+                        }
                         str1.RemoveAt(i);
                         DeviceName.RemoveAt(i);
                         DeviceMName.RemoveAt(i);
                         DeviceVID.RemoveAt(i);
                         DevicePID.RemoveAt(i);
                         DeviceSN.RemoveAt(i);
-                        if (strKB.Count != 0)
-                        {
-                            strKB.RemoveAt(i);
-                        }
                         i--;
                         break;
                     }
