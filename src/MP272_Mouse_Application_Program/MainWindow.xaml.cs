@@ -358,15 +358,14 @@ namespace MP272_Mouse_Application_Program
         }
 
         /// <summary>
-        /// Sets the four tab images, choosing the slot that gets its _d image from Device[0].Count:
-        /// one mouse marks tab 1, two mark tab 2, three tab 3, and four or more tab 4. With no mice
-        /// it clears Define's device fields, hides every tab and restores the window. An empty URI
-        /// string throws UriFormatException, which the catch absorbs, leaving the remaining images
-        /// of that case unchanged.
+        /// Sets the four tab images, giving tab Num its _d image: 1 marks tab 1, 2 tab 2, 3 tab 3,
+        /// and 4 or more tab 4. Num 0 clears Define's device fields, hides every tab and restores
+        /// the window. An empty URI string throws UriFormatException, which the catch absorbs,
+        /// leaving the remaining images of that case unchanged.
         /// </summary>
         private void TabChange(int Num)
         {
-            switch (Device[0].Count)
+            switch (Num)
             {
                 case 0:
 
@@ -623,7 +622,7 @@ namespace MP272_Mouse_Application_Program
             {
                 string lastver = FileVersionInfo.GetVersionInfo(Application.StartupPath + "\\" + Define.MouseName + @"\Firmware\" + Define.MouseName + " Firmware Update.exe").FileVersion.ToString();
                 string nowver = FileVersionInfo.GetVersionInfo(Define.FWFolder + "\\" + Define.MouseName + " Firmware Update.exe").FileVersion.ToString();
-                if (Convert.ToInt32(lastver.Replace(".", "")) > Convert.ToInt32(nowver.Replace(".", "")))
+                if (new Version(lastver) > new Version(nowver))
                 {
                     File.Copy(Application.StartupPath + "\\" + Define.MouseName + @"\Firmware\" + Define.MouseName + " Firmware Update.exe", Define.FWFolder + "\\" + Define.MouseName + " Firmware Update.exe", true);
                 }
@@ -632,7 +631,7 @@ namespace MP272_Mouse_Application_Program
 
             // The dll lives in the model folder one level above Firmware; that folder exists
             // because creating the Firmware subfolder also created its parent. Versions compare
-            // the same way as the exe.
+            // part by part, as for the exe.
             if (!File.Exists(RAWFolder + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll"))
             {
                 File.Copy(Application.StartupPath + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll", RAWFolder + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll", true);
@@ -642,7 +641,7 @@ namespace MP272_Mouse_Application_Program
             {
                 string lastver = FileVersionInfo.GetVersionInfo(Application.StartupPath + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll").FileVersion.ToString();
                 string nowver = FileVersionInfo.GetVersionInfo(RAWFolder + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll").FileVersion.ToString();
-                if (Convert.ToInt32(lastver.Replace(".", "")) > Convert.ToInt32(nowver.Replace(".", "")))
+                if (new Version(lastver) > new Version(nowver))
                 {
                     File.Copy(Application.StartupPath + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll", RAWFolder + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll", true);
                 }
@@ -749,6 +748,8 @@ namespace MP272_Mouse_Application_Program
         /// </summary>
         private void OpenDevice(int Num)
         {
+            // After a failed plugin load Device is null until the listing it restarted has run.
+            if (Device == null) { return; }
             // The message hook is removed while this runs so device-change messages raised by the
             // updater or HID traffic do not start a listing midway; every exit below adds it back,
             // which also keeps it from being installed twice.
@@ -1229,8 +1230,9 @@ namespace MP272_Mouse_Application_Program
 
             // With no mice this block also runs after the count-change branch, which has already
             // called ShowDevice; it clears the model fields, shows the no-device label, switches
-            // to the white tray icon and calls ShowDevice again.
-            if (Device[6].Count == 0)
+            // to the white tray icon and calls ShowDevice again. A plugin that failed to load in
+            // ShowDevice has set Device to null and restarted the listing, so it is skipped then.
+            if (Device != null && Device[6].Count == 0)
             {
                 upicon.Visibility = Visibility.Collapsed;
                 Define.MouseVerPNG = "";
@@ -1287,6 +1289,7 @@ namespace MP272_Mouse_Application_Program
                     catch (SystemException)
                     {
                         fs.Close();
+                        Functions.httpResponse.Close();
                         IntPtr ThisWindow = new System.Windows.Interop.WindowInteropHelper(this).Handle;
                         NativeMethods.SetForegroundWindow(ThisWindow);
                         liveupdate.Stop();

@@ -41,10 +41,9 @@ namespace MP272_Mouse_Application_Program.AK47
         Microsoft.Win32.RegistryKey Regkey;
 
         /// <summary>
-        /// Language code read from the registry in Window_Loaded, before it is normalised.
-        /// Type_SelectionChanged compares it with the newly chosen code to set
-        /// MainPage.Define.Lanchange. When the stored value is an empty string it is not assigned
-        /// and keeps its earlier value, 0 on a fresh window.
+        /// Language code that Window_Loaded wrote back after folding the stored one onto an offered
+        /// entry. Type_SelectionChanged compares it with the newly chosen code to set
+        /// MainPage.Define.Lanchange.
         /// </summary>
         int NLan;
 
@@ -1133,6 +1132,10 @@ namespace MP272_Mouse_Application_Program.AK47
 
                 }
 
+                // Keeps the code as written back, and drops the change that setting Type.Text
+                // reported against the code as read, so keeping the language shown is no change.
+                NLan = Convert.ToInt32(Regkey.GetValue("Language").ToString().Replace('"', ' '));
+                MainPage.Define.Lanchange = false;
             }
             catch (System.Security.SecurityException ex)
             {

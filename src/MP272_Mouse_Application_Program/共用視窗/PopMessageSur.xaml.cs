@@ -68,6 +68,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
         private void MainClose_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             LabelSet.BackGround(MainClose, new Uri("pack://application:,,,/Resources/Mbtm_d.png"), Color11);
+            Mouse.OverrideCursor = Cursors.Arrow;
             this.Close();
         }
 
@@ -104,6 +105,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
             // The command is sent before Close, on left-button release over the OK label, after
             // the pressed image is set.
             Functions.SetFeature(new byte[] { 12, 196, 6, 7 }, Define.MouseDevice);
+            Mouse.OverrideCursor = Cursors.Arrow;
             this.Close();
         }
 

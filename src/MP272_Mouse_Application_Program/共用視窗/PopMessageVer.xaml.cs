@@ -123,6 +123,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                     // active the next tick tries again.
                     MainPage.NativeMethods.SetForegroundWindow(new System.Windows.Interop.WindowInteropHelper(this).Handle);
                     if (IsActive) this.DialogResult = false;
+                    return;
                 }
                 if (MainPage.Functions.httpResponse == null)
                 {
@@ -133,7 +134,8 @@ namespace MP272_Mouse_Application_Program.共用視窗
                 {
                     System.IO.Stream stream = MainPage.Functions.httpResponse.GetResponseStream();
                     // Read blocks this UI-thread tick for at most 3 s. A timeout or other read
-                    // error is caught below and ends the dialog with false.
+                    // error is caught below and ends the dialog with false, or the next tick
+                    // reads again when the window is not active.
                     stream.ReadTimeout = 3000;//3s超時
                     // Each tick copies at most 8192 bytes. For example, a 20,000-byte file takes
                     // at least three ticks with data (up to 8192, 8192 and 3616 bytes) and one
@@ -149,6 +151,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                     {
                         MainPage.NativeMethods.SetForegroundWindow(new System.Windows.Interop.WindowInteropHelper(this).Handle);
                         if (IsActive) this.DialogResult = false;
+                        return;
                     }
                     if (active_read > 0) fs.Write(read, 0, active_read);
                     // Read returning 0 marks the end of the response stream.
@@ -167,20 +170,21 @@ namespace MP272_Mouse_Application_Program.共用視窗
                             MainPage.Functions.CheckDeviceFW();
                         }
                         // Either update flag makes the dialog return true. In both branches
-                        // Ver.txt is deleted before the result is set.
+                        // Ver.txt is deleted before the result is set, active or not, since the
+                        // timer no longer runs to try again.
                         if (MainPage.Define.HTTPDriverUpdate || MainPage.Define.HTTPFWUpdate)
                         {
                             fs.Close();
                             System.IO.File.Delete(MainPage.Define.APFILEPATH + "Ver.txt");
                             MainPage.NativeMethods.SetForegroundWindow(new System.Windows.Interop.WindowInteropHelper(this).Handle);
-                            if (IsActive) this.DialogResult = true;
+                            this.DialogResult = true;
                         }
                         else
                         {
                             fs.Close();
                             System.IO.File.Delete(MainPage.Define.APFILEPATH + "Ver.txt");
                             MainPage.NativeMethods.SetForegroundWindow(new System.Windows.Interop.WindowInteropHelper(this).Handle);
-                            if (IsActive) this.DialogResult = false;
+                            this.DialogResult = false;
                         }
                     }
                 }
@@ -199,8 +203,11 @@ namespace MP272_Mouse_Application_Program.共用視窗
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // Stops the timer however the window closes, including when a tick assigns
-            // DialogResult, so no tick runs against a closed window.
+            // DialogResult, so no tick runs against a closed window, and closes and deletes a
+            // Ver.txt that a failed or unfinished download left.
             this.StartListDevice.Stop();
+            fs.Close();
+            System.IO.File.Delete(MainPage.Define.APFILEPATH + "Ver.txt");
         }
 
         private void MessageL_Loaded(object sender, RoutedEventArgs e)

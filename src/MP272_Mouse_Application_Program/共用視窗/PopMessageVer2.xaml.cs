@@ -71,9 +71,11 @@ namespace MP272_Mouse_Application_Program.共用視窗
         private void OK_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // DialogResult is set only while this window is active; a release that reaches the
-            // label while another window has focus leaves the dialog open.
+            // label while another window has focus leaves the dialog open. The arrow is put back
+            // first, as the leave handler may not run once the dialog closes.
             if (IsActive)
             {
+                Mouse.OverrideCursor = Cursors.Arrow;
                 this.DialogResult = true;
                 this.Close();
             }

@@ -84,7 +84,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                 {
                     checkweb = true;
                     checkfail = true;
-                    MainPage.Define.HTTPDriverUpdate = false;
+                    MainPage.Define.DownloadFail = true;
                 }
             }
         
@@ -114,7 +114,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                 {
                     checkweb = true;
                     checkfail = true;
-                    MainPage.Define.HTTPAPUpdate = false;
+                    MainPage.Define.DownloadFail = true;
                 }
             }
         }
@@ -146,14 +146,14 @@ namespace MP272_Mouse_Application_Program.共用視窗
                     }
                     catch (SystemException e)
                     {
-                        
+                        checkfail = true;
                     }
                 }
                 catch (SystemException e)
                 {
                     checkweb = true;
                     checkfail = true;
-                    MainPage.Define.HTTPFWUpdate = false;
+                    MainPage.Define.DownloadFail = true;
                 }
             }
         }
@@ -187,7 +187,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
 
                     try
                     {
-                        FilesizePER = (float)Filesize / (float)httpResponse.ContentLength;
+                        FilesizePER = httpResponse.ContentLength > 0 ? (float)Filesize / (float)httpResponse.ContentLength : 0;
 
                         this.MessageL_Copy2.Width = FilesizePER * 246;
                         this.MessageL_Copy.Content = string.Format("{0:P}", FilesizePER);
@@ -195,10 +195,22 @@ namespace MP272_Mouse_Application_Program.共用視窗
                         {
                             fs.Write(bArr, 0, reallyReadByte);
                         }
-                        if (FilesizePER == 1)
+                        if (Filesize == httpResponse.ContentLength || (reallyReadByte == 0 && httpResponse.ContentLength < 0))
                         {
                             fs.Close();
-                            return FilesizePER;
+                            httpResponse.Close();
+                            return 1;
+                        }
+                        if (reallyReadByte == 0)
+                        {
+                            fs.Close();
+                            MainPage.NativeMethods.SetForegroundWindow(new System.Windows.Interop.WindowInteropHelper(this).Handle);
+                            MainPage.Define.DownloadFail = true;
+                            if (this.IsActive)
+                            {
+                                this.DialogResult = false;
+                            }
+                            return 0;
                         }
                     }
                     catch(ObjectDisposedException exp)
@@ -244,6 +256,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                             {
                                 this.DialogResult = false;
                             }
+                            return;
                         }
                         this.MessageL_Copy3.Content = downloadcount + "/" + num;
                         if (DownLoadFile() == 1)
@@ -327,6 +340,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                             {
                                 this.DialogResult = false;
                             }
+                            return;
                         }
                         this.MessageL_Copy3.Content = downloadcount + "/" + num;
                         if (DownLoadFile() == 1)
@@ -388,6 +402,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                             {
                                 this.DialogResult = false;
                             }
+                            return;
                         }
                         this.MessageL_Copy3.Content = downloadcount + "/" + num;
                         if (DownLoadFile() == 1)
@@ -455,7 +470,8 @@ namespace MP272_Mouse_Application_Program.共用視窗
                 }
                 catch (SystemException)
                 {
-                
+                    this.DialogResult = false;
+                    return;
                 }
                 if (weblink == null)
                 {
@@ -473,7 +489,8 @@ namespace MP272_Mouse_Application_Program.共用視窗
                 }
                 catch (SystemException)
                 {
-                    
+                    this.DialogResult = false;
+                    return;
                 }
                 if (weblink == null)
                 {
@@ -491,7 +508,8 @@ namespace MP272_Mouse_Application_Program.共用視窗
                 }
                 catch (SystemException)
                 {
-
+                    this.DialogResult = false;
+                    return;
                 }
                 if (weblink == null)
                 {

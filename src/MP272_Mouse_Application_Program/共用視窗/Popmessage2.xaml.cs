@@ -3,7 +3,7 @@
  * title, message and button texts from MainPage.Language and passes the Main grid's children to
  * MainPage.Functions.SetControl. Each label swaps its background through
  * MainPage.LabelSet.BackGround as the pointer enters, presses and leaves, using the _n, _o and _d
- * images. Releasing OK sets DialogResult to false and releasing Cancel sets it to true. Either
+ * images. Releasing OK sets DialogResult to true and releasing Cancel sets it to false. Either
  * assignment closes a dialog opened with ShowDialog. The close label calls Close without setting a
  * result.
  */
@@ -107,8 +107,8 @@ namespace MP272_Mouse_Application_Program.共用視窗
             Mouse.OverrideCursor = Cursors.Arrow;
             // The pressed image stays in place while the dialog closes.
             MainPage.LabelSet.BackGround(OK, new Uri("pack://application:,,,/Resources/Mbtm_d.png", UriKind.Absolute), Color11);
-            // Assigning DialogResult closes the dialog and makes ShowDialog return false.
-            this.DialogResult = false;
+            // Assigning DialogResult closes the dialog and makes ShowDialog return true.
+            this.DialogResult = true;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -131,10 +131,9 @@ namespace MP272_Mouse_Application_Program.共用視窗
 
         private void Cancel_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            // Unlike the OK and close labels, this MouseDown handler does not mark the event
-            // handled. Instead it sets the normal image and Color9, so the press still bubbles
-            // past the label.
-            MainPage.LabelSet.BackGround(Cancel, new Uri("pack://application:,,,/Resources/Mbtm_n.png", UriKind.Absolute), Color9);
+            // As for the OK and close labels, marking the press handled keeps it from bubbling
+            // past the label, and the pressed image stays.
+            e.Handled = true;
         }
 
         private void Cancel_MouseEnter(object sender, MouseEventArgs e)
@@ -159,8 +158,8 @@ namespace MP272_Mouse_Application_Program.共用視窗
             Mouse.OverrideCursor = Cursors.Arrow;
             // The pressed image is kept while the dialog closes.
             MainPage.LabelSet.BackGround(Cancel, new Uri("pack://application:,,,/Resources/Mbtm_d.png", UriKind.Absolute), Color11);
-            // Assigning true closes the dialog and makes ShowDialog return true.
-            this.DialogResult = true;
+            // Assigning false closes the dialog and makes ShowDialog return false.
+            this.DialogResult = false;
         }
     }
 }
