@@ -1,6 +1,6 @@
 /*
  * Keeps one shared installed version string, "0" until set, and reports an update when the web
- * version's last dot-separated number exceeds the installed one's.
+ * version is higher, compared number by number from the first.
  */
 using System;
 
@@ -32,17 +32,18 @@ namespace CYSATO
         public bool CheckLiveUpdate(string strWebVersion)
         {
             string[] tmepFirstFwVer = strWebVersion.Split(new Char[] { '.' });
-            // Only the last segment counts: web "2.0.3" against installed "1.9.4" gives 3 < 4, so
-            // false.
-            int intWebVersion = Convert.ToInt32(tmepFirstFwVer[tmepFirstFwVer.Length-1]);
-
             string[] tmepSecondFwVer = m_strEvolveVersion.Split(new Char[] { '.' });
-            int intEvolveVersion = Convert.ToInt32(tmepSecondFwVer[tmepSecondFwVer.Length - 1]);
-   
-            if (intWebVersion > intEvolveVersion)
-                return true;
-            else
-                return false;
+
+            // The first differing number decides, a missing one counting as 0: web "2.0.3"
+            // against installed "1.9.4" gives 2 > 1, so true.
+            for (int i = 0; i < Math.Max(tmepFirstFwVer.Length, tmepSecondFwVer.Length); i++)
+            {
+                int intWebVersion = i < tmepFirstFwVer.Length ? Convert.ToInt32(tmepFirstFwVer[i]) : 0;
+                int intEvolveVersion = i < tmepSecondFwVer.Length ? Convert.ToInt32(tmepSecondFwVer[i]) : 0;
+                if (intWebVersion != intEvolveVersion)
+                    return intWebVersion > intEvolveVersion;
+            }
+            return false;
         }
     }
 }

@@ -58,6 +58,9 @@ namespace CYSATO
                 // An empty or pasted non-numeric text throws here, so KeyIn falls back to "1". A
                 // cleared box therefore reads "1" at once.
                 int i = Convert.ToInt32(KeyIn.Text);
+                // "0" marks the recorded-delay mode, so a typed 0 becomes the shortest fixed delay.
+                if (i < 1)
+                    KeyIn.Text = "1";
                 Macro.Macro.FixMacroTime = KeyIn.Text;
             }
             catch (SystemException)
@@ -146,11 +149,16 @@ namespace CYSATO
                 KeyIn1.Text = KeyIn1.Text.Remove(3);            
             try
             {
-                // Three digits allow up to 999, so values are capped at 254. The capped text
-                // re-enters this handler and is stored on that pass.
+                // Three digits allow up to 999, so values are capped at 254, and 0, which means
+                // endless, is raised to 1. The changed text re-enters this handler and is stored
+                // on that pass.
                 if (Convert.ToInt32(KeyIn1.Text) > 254)
                 {
                     KeyIn1.Text = "254";
+                }
+                else if (Convert.ToInt32(KeyIn1.Text) < 1)
+                {
+                    KeyIn1.Text = "1";
                 }
                 else
                 {

@@ -2,7 +2,7 @@
  * Backs a spinner that keeps a colour component between 0 and 255 in the TbColor text box, with
  * its label shown in TbColorName. The text box is the only state. setValue and getValue clamp and
  * rewrite it, while the up and down buttons and the mouse wheel step it by one. The stepping code
- * parses the text with Convert.ToInt32, so the box must hold an integer when it runs.
+ * parses the text with Convert.ToInt32, so it first lets getValue turn typed text into an integer.
  */
 using System;
 using System.Windows;
@@ -97,6 +97,7 @@ namespace CYSATO
         /// </summary>
         private void OnMouseWheel(object sender, MouseWheelEventArgs e)
         {
+            getValue();
             if (e.Delta > 0)
             {
                 if (Convert.ToInt32(TbColor.Text) >= MAX)
@@ -129,6 +130,7 @@ namespace CYSATO
         /// </summary>
         public void OnClick(object sender, EventArgs e)    
         {
+            getValue();
             if (sender == BtnUp)
             {
                 TbColor.Text = (Convert.ToInt32(TbColor.Text) + 1).ToString();

@@ -272,7 +272,7 @@ namespace CYSATO
 
                     catch (SystemException)
                     {
-
+                        httpResponse.Close();
                         DialogResult = false;
                         return;
                     }
@@ -358,6 +358,7 @@ namespace CYSATO
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             StartListDevice.Stop();
+            fs.Close();
 
         }
     }

@@ -110,7 +110,7 @@ namespace CYSATO
                 {
                     checkweb = true;
                     checkfail = true;
-                    MainPage.Define.HTTPAPUpdate = false;
+                    MainPage.Define.DownloadFail = true;
                 }
 
             }
@@ -137,6 +137,7 @@ namespace CYSATO
                     }
                     catch (SystemException e)
                     {
+                        httpResponse.Close();
                         MainPage.Define.DownloadFail = true;
                         DialogResult = false;
                         return 0;
@@ -145,7 +146,7 @@ namespace CYSATO
                     float downloadoffset;
                     try
                     {
-                        downloadoffset = ((float)Filesize / (float)httpResponse.ContentLength);
+                        downloadoffset = httpResponse.ContentLength > 0 ? ((float)Filesize / (float)httpResponse.ContentLength) : 0;
                         MessageL_Copy2.Width = (downloadoffset * 246);
 
                         MessageL_Copy.Content = string.Format("{0:P}", downloadoffset);
@@ -158,10 +159,19 @@ namespace CYSATO
 
                         }
 
-                        if (downloadoffset == 1f)
+                        if (Filesize == httpResponse.ContentLength || (length == 0 && httpResponse.ContentLength < 0))
                         {
                             fs.Close();
-                            return downloadoffset;
+                            httpResponse.Close();
+                            return 1f;
+                        }
+                        if (length == 0)
+                        {
+                            fs.Close();
+                            httpResponse.Close();
+                            MainPage.Define.DownloadFail = true;
+                            DialogResult = false;
+                            return 0;
                         }
                     }
                     catch (ObjectDisposedException e)
@@ -271,6 +281,7 @@ namespace CYSATO
                         if (checkfail)
                         {
                             DialogResult = false;
+                            return;
                         }
                         MessageL_Copy3.Content = downloadcount + "/" + num;
                         if (DownLoadFile() == 1)
@@ -322,7 +333,10 @@ namespace CYSATO
         void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             StartListDevice.Stop();
-            fs.Close();
+            if (fs != null)
+            {
+                fs.Close();
+            }
         }
         //---------------------------------------
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -349,7 +363,11 @@ namespace CYSATO
                     fs = new FileStream(MainPage.Define.APFILEPATH + @"FW.zip", FileMode.Create, FileAccess.Write);
                     downloadcount++;
                 }
-                catch (SystemException) { }
+                catch (SystemException)
+                {
+                    DialogResult = false;
+                    return;
+                }
                 if (weblink == null)
                 {
                     weblink = new Thread(this.CheckFW);
@@ -364,7 +382,11 @@ namespace CYSATO
                     fs = new FileStream(MainPage.Define.APFILEPATH + @"AP.zip", FileMode.Create, FileAccess.Write);
                     downloadcount++;
                 }
-                catch (SystemException) { }
+                catch (SystemException)
+                {
+                    DialogResult = false;
+                    return;
+                }
                 if (weblink == null)
                 {
                     weblink = new Thread(this.CheckAP);

@@ -92,7 +92,7 @@ namespace CYSATO
                 //讀檔位置
                 while (XR.Read())
                 {
-                    if (XR.LocalName == "product" && XR["name"].Contains(MainPage.Define.ProductName))//尋找同名節點
+                    if (XR.LocalName == "product" && XR.NodeType == XmlNodeType.Element && XR["name"].Contains(MainPage.Define.ProductName))//尋找同名節點
                     {
                         //讀取子節點
                         while (XR.Read())
@@ -352,7 +352,7 @@ namespace CYSATO
                 //讀檔位置
                 while (XR.Read())
                 {
-                    if (XR.LocalName == "product" && XR["name"].Contains(MainPage.Define.ProductName))//尋找同名節點
+                    if (XR.LocalName == "product" && XR.NodeType == XmlNodeType.Element && XR["name"].Contains(MainPage.Define.ProductName))//尋找同名節點
                     {
                         //讀取子節點
                         while (XR.Read())
@@ -501,22 +501,15 @@ namespace CYSATO
 
 
                 string[] buff1 = MainPage.Define.HTTPAPVersion.Split('.');
-                string firm1 = string.Empty;
-                for (int i = 0; i < buff1.Length; i++)
-                {
-                    firm1 += buff1[i];
-                }
-
-                int firm2 = Convert.ToInt32(firm1);
-
                 string[] buff2 = MainPage.Define.UIVersion.Split('.');
-                string firm3 = string.Empty;
-                for (int i = 0; i < buff2.Length; i++)
+                int firm2 = 0;
+                int firm4 = 0;
+                // The first differing part decides, a missing part counting as 0.
+                for (int i = 0; firm2 == firm4 && i < Math.Max(buff1.Length, buff2.Length); i++)
                 {
-                    firm3 += buff2[i];
+                    firm2 = i < buff1.Length ? Convert.ToInt32(buff1[i]) : 0;
+                    firm4 = i < buff2.Length ? Convert.ToInt32(buff2[i]) : 0;
                 }
-
-                int firm4 = Convert.ToInt32(firm3);
 
                
                 if (firm2 > firm4)
@@ -587,11 +580,10 @@ namespace CYSATO
                 }
                 catch (System.SystemException)
                 {
+                    fs.Close();
                     checkweb = true;
                     checkfail = true;
                 }
-
-                fs.Close();
             }
         }
 
@@ -639,6 +631,8 @@ namespace CYSATO
                     }
                     catch (SystemException)
                     {
+                        fs.Close();
+                        httpResponse.Close();
                         this.DialogResult = false;
                         return;
                     }

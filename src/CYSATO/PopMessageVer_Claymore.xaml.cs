@@ -131,7 +131,7 @@ namespace CYSATO
                 XR.XmlResolver = null;
                 while (XR.Read())
                 {
-                    if (XR.LocalName == "product")
+                    if (XR.LocalName == "product" && XR.NodeType == XmlNodeType.Element)
                     {
                         MainPage.Define.ProductName = XR["name"];
                         if (XR["name"].Contains("Claymore"))
@@ -234,6 +234,7 @@ namespace CYSATO
                 }
                 XR.Close();
                 fs.Close();
+                httpResponse.Close();
 
 
                 Boolean zipcheck = Claymore.Tools.getInstance().unzip(MainPage.Define.APFILEPATH + "FW.zip", MainPage.Define.APFILEPATH);
@@ -267,6 +268,10 @@ namespace CYSATO
                 {
                     fs.Close();
                 }
+                if (httpResponse != null)
+                {
+                    httpResponse.Close();
+                }
                 MainPage.Define.HTTPFWUpdate = false;
             }
 
@@ -292,7 +297,7 @@ namespace CYSATO
                 XR.XmlResolver = null;
                 while (XR.Read())
                 {
-                    if (XR.LocalName == "product")
+                    if (XR.LocalName == "product" && XR.NodeType == XmlNodeType.Element)
                     {
                         MainPage.Define.ProductName = XR["name"];
                         if (XR["name"].Contains("Claymore"))
@@ -381,20 +386,16 @@ namespace CYSATO
                 XR.Close();
                 fs.Close();
                 String[] UIVersion = MainPage.Define.HTTPAPVersion.Split('.');
-                string ServerVer = string.Empty;
-                for (int i = 0; i < UIVersion.Length; i++)
-                {
-                    ServerVer = ServerVer + UIVersion[i];
-                }
-                int CalServerVer = Convert.ToInt32(ServerVer);
-
                 String[] VersionNow = MainPage.Define.UIVersion.Split('.');
-                string LocalVer = string.Empty;
-                for (int i = 0; i < VersionNow.Length; i++)
+                int CalServerVer = 0;
+                int CalLocalVer = 0;
+                // The first differing part decides, a missing part counting as 0: server 1.2.10
+                // against local 1.3.0 stops at 2 against 3.
+                for (int i = 0; CalServerVer == CalLocalVer && i < Math.Max(UIVersion.Length, VersionNow.Length); i++)
                 {
-                    LocalVer = LocalVer + VersionNow[i];
+                    CalServerVer = i < UIVersion.Length ? Convert.ToInt32(UIVersion[i]) : 0;
+                    CalLocalVer = i < VersionNow.Length ? Convert.ToInt32(VersionNow[i]) : 0;
                 }
-                int CalLocalVer = Convert.ToInt32(LocalVer);
 
                 if (CalServerVer > CalLocalVer)
                 {
@@ -574,12 +575,14 @@ namespace CYSATO
             {
                 if (checkfail == true)
                 {
+                    fs.Close();
                     this.DialogResult = false;
                     return;
                 }
 
                 if (httpResponse == null)
                 {
+                    fs.Close();
                     this.DialogResult = false;
                     return;
                 }
@@ -597,6 +600,8 @@ namespace CYSATO
                     }
                     catch (System.SystemException)
                     {
+                        fs.Close();
+                        httpResponse.Close();
                         this.DialogResult = false;
                         return;
                     }

@@ -102,6 +102,7 @@ namespace CYSATO
                     }
                     catch (SystemException ex)
                     {
+                        httpResponse.Close();
                         MainPage.Define.DownloadFail = true;
                         DialogResult = false;
                         return 0;
@@ -109,17 +110,25 @@ namespace CYSATO
                     Filesize += nReadSize;
                     try
                     {
-                        float progress = (float)Filesize / (float)httpResponse.ContentLength;
+                        float progress = httpResponse.ContentLength > 0 ? (float)Filesize / (float)httpResponse.ContentLength : 0;
                         MessageL_Copy2.Width = progress * 246;
                         MessageL_Copy.Content = string.Format("{0:P}", progress);
                         if (nReadSize > 0)
                         {
                             fs.Write(nbytes, 0, nReadSize);
                         }
-                        if (progress == 1)
+                        if (Filesize == httpResponse.ContentLength || (nReadSize == 0 && httpResponse.ContentLength < 0))
                         {
                             fs.Close();
-                            return progress;
+                            return 1;
+                        }
+                        if (nReadSize == 0)
+                        {
+                            fs.Close();
+                            httpResponse.Close();
+                            MainPage.Define.DownloadFail = true;
+                            DialogResult = false;
+                            return 0;
                         }
                     }
                     catch (ObjectDisposedException ex)
@@ -166,6 +175,12 @@ namespace CYSATO
                                 Filesize = 0;
                                 if (MainPage.Define.HTTPAPUpdate == true)
                                 {
+                                    try
+                                    {
+                                        fs = new FileStream(MainPage.Define.APFILEPATH + "AP.zip", FileMode.Create, FileAccess.Write);
+                                    }
+                                    catch (SystemException ex)
+                                    { }
                                     weblink = null;
                                     if (weblink == null)
                                     {
@@ -226,6 +241,7 @@ namespace CYSATO
                             if (checkfail == true)
                             {
                                 DialogResult = false;
+                                return;
                             }
                             MessageL_Copy3.Content = downloadcount + "/" + num;
                             if (DownLoadFile() == 1)
@@ -278,6 +294,7 @@ namespace CYSATO
                             if (checkfail == true)
                             {
                                 DialogResult = false;
+                                return;
                             }
                             MessageL_Copy3.Content = downloadcount + "/" + num;
                             if (DownLoadFile() == 1)
@@ -325,6 +342,14 @@ namespace CYSATO
             {
                 num++;
             }
+            if (MainPage.Define.HTTPAPUpdate == true)
+            {
+                num++;
+            }
+            if (MainPage.Define.HTTPFWUpdate == true)
+            {
+                num++;
+            }
             if (MainPage.Define.HTTPDriverUpdate == true)
             {
                 try
@@ -333,7 +358,10 @@ namespace CYSATO
                     downloadcount++;
                 }
                 catch (SystemException ex)
-                { }
+                {
+                    DialogResult = false;
+                    return;
+                }
                 if (weblink == null)
                 {
                     weblink = new Thread(CheckDriver);

@@ -42,7 +42,7 @@ namespace CYSATO
         /// Managed mirror of the Win32 COPYDATASTRUCT. With CharSet.Unicode the marshaler reads
         /// lpData as a null-terminated UTF-16 string, so cbData is not used to find where it ends.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         public struct COPYDATASTRUCT
         {
             public IntPtr dwData;

@@ -28,7 +28,7 @@ namespace CYSATO
         [System.Runtime.InteropServices.DllImportAttribute("user32.dll", SetLastError = true)]
         public static extern IntPtr ChangeWindowMessageFilter(uint message, uint dwFlag);  
 
-        [System.Runtime.InteropServices.StructLayoutAttribute(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 1, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        [System.Runtime.InteropServices.StructLayoutAttribute(System.Runtime.InteropServices.LayoutKind.Sequential, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
         public struct COPYDATASTRUCT
         {
             public IntPtr dwData;

@@ -182,6 +182,7 @@ namespace CYSATO
                     {
                         SendDataToAgent.getInstance().SendCopyDataToSpathaAgent(32769, "00001110;" + m_iColorR.ToString() + ";" + m_iColorG.ToString() + ";" + m_iColorB.ToString() + ";");
                     }
+                    nTempSyncDevices++;
                 }
             }
 

@@ -92,7 +92,7 @@ namespace CYSATO
                 {
                     checkweb = true;
                     checkfail = true;
-                    MainPage.Define.HTTPAPUpdate = false;
+                    MainPage.Define.DownloadFail = true;
                 }
             }
         }
@@ -124,7 +124,7 @@ namespace CYSATO
                 {
                     checkweb = true;
                     checkfail = true;
-                    MainPage.Define.HTTPFWUpdate = false;
+                    MainPage.Define.DownloadFail = true;
                 }
             }
         }
@@ -147,6 +147,7 @@ namespace CYSATO
                     }
                     catch (System.SystemException ex)
                     {
+                        httpResponse.Close();
                         MainPage.Define.DownloadFail = true;
                         this.DialogResult = false;
                         return 0.0f;
@@ -157,7 +158,7 @@ namespace CYSATO
                     float percent;
                     try
                     {
-                        percent = ((float)Filesize / (float)httpResponse.ContentLength);
+                        percent = httpResponse.ContentLength > 0 ? ((float)Filesize / (float)httpResponse.ContentLength) : 0;
                         MessageL_Copy2.Width = percent * 246;
                         MessageL_Copy.Content = string.Format("{0:P}", percent);
 
@@ -167,10 +168,19 @@ namespace CYSATO
                             fs.Write(arrBytes, 0, size);
                         }
 
-                        if (percent == 1)
+                        if (Filesize == httpResponse.ContentLength || (size == 0 && httpResponse.ContentLength < 0))
                         {
                             fs.Close();
-                            return percent;
+                            httpResponse.Close();
+                            return 1.0f;
+                        }
+                        if (size == 0)
+                        {
+                            fs.Close();
+                            httpResponse.Close();
+                            MainPage.Define.DownloadFail = true;
+                            this.DialogResult = false;
+                            return 0.0f;
                         }
                     }
                     catch (System.ObjectDisposedException ex)
@@ -193,13 +203,14 @@ namespace CYSATO
         {
             if (weblink.ThreadState == System.Threading.ThreadState.Stopped)
             {
-                if (MainPage.Define.HTTPAPUpdate == true)
+                if (MainPage.Define.HTTPAPUpdate == true && MainPage.Define.HTTPFWUpdate == false)
                 {
                     if (checkweb == true)
                     {
                         if (checkfail == true)
                         {
                             this.DialogResult = false;
+                            return;
                         }
                         MessageL_Copy3.Content = downloadcount + "/" + num;
                         if (DownLoadFile() == 1.0f)
@@ -226,12 +237,27 @@ namespace CYSATO
                         if (checkfail == true)
                         {
                             this.DialogResult = false;
+                            return;
                         }
                         MessageL_Copy3.Content = downloadcount + "/" + num;
                         if (DownLoadFile() == 1.0f)
                         {
                             MainPage.Define.HTTPFWUpdate = false;
                             downloadcount++;
+                            if (MainPage.Define.HTTPAPUpdate == true)
+                            {
+                                try
+                                {
+                                    fs = new FileStream(MainPage.Define.APFILEPATH + "AP.zip", FileMode.Create, FileAccess.Write);
+                                }
+                                catch (System.SystemException)
+                                {
+
+                                }
+                                Filesize = 0;
+                                weblink = new Thread(CheckAP);
+                                weblink.Start();
+                            }
                         }
                     }
                     else
@@ -275,6 +301,10 @@ namespace CYSATO
             {
                 num++;
             }
+            if (MainPage.Define.HTTPAPUpdate)
+            {
+                num++;
+            }
             if (MainPage.Define.HTTPFWUpdate)
             {
                 try
@@ -284,7 +314,8 @@ namespace CYSATO
                 }
                 catch (System.SystemException)
                 {
-
+                    this.DialogResult = false;
+                    return;
                 }
                 if (weblink == null)
                 {
@@ -302,7 +333,8 @@ namespace CYSATO
                 }
                 catch (System.SystemException)
                 {
-
+                    this.DialogResult = false;
+                    return;
                 }
                 if (weblink == null)
                 {
