@@ -211,7 +211,7 @@ namespace MainPage
                     {
                         for (int k = 0; k < strKB.Count; k++)
                         {
-                            if (strKB[k].ToString().StartsWith(str1[i].ToString().Remove(str1[i].ToString().IndexOf("&mi_00"))))
+                            if (strKB[k].ToString().StartsWith(str1[i].ToString().Remove(str1[i].ToString().IndexOf("mi_00"))))
                             {
                                 strKB.RemoveAt(k);
                                 break;
