@@ -49,7 +49,7 @@ namespace MP272_Mouse_Application_Program
         string UIVer = "1.27";
 
         /// <summary>
-        /// Starts as the identity matrix (M11 = M22 = 1) and is replaced by SclaeForm.Scale() in
+        /// Starts as the identity matrix (M11 = M22 = 1) and is replaced by ScaleForm.Scale() in
         /// Window_Loaded. Until then every division by M11 or M22 leaves the value unchanged, so
         /// the tray menu built from the constructor gets plain 150 by 22 sizes and 10 point text.
         /// </summary>
@@ -248,20 +248,20 @@ namespace MP272_Mouse_Application_Program
 
             // Scales the window and its labels to the current display; nodevice is scaled after
             // Functions.SetControl runs on the grid's children.
-            SclaeForm.ScaleWindow(this);
-            SclaeForm.ScaleLabel(MainClose);
-            SclaeForm.ScaleLabel(MainMin);
-            SclaeForm.ScaleLabel(MainSet);
+            ScaleForm.ScaleWindow(this);
+            ScaleForm.ScaleLabel(MainClose);
+            ScaleForm.ScaleLabel(MainMin);
+            ScaleForm.ScaleLabel(MainSet);
 
-            SclaeForm.ScaleLabel(Deviceline);
-            SclaeForm.ScaleLabel(Mouse1);
-            SclaeForm.ScaleLabel(Mouse2);
-            SclaeForm.ScaleLabel(Mouse3);
-            SclaeForm.ScaleLabel(Mouse4);
+            ScaleForm.ScaleLabel(Deviceline);
+            ScaleForm.ScaleLabel(Mouse1);
+            ScaleForm.ScaleLabel(Mouse2);
+            ScaleForm.ScaleLabel(Mouse3);
+            ScaleForm.ScaleLabel(Mouse4);
 
             Functions.SetControl(Main.Children);
 
-            SclaeForm.ScaleLabel(nodevice);
+            ScaleForm.ScaleLabel(nodevice);
 
             Define.UIVersion = UIVer;
 
@@ -1363,7 +1363,7 @@ namespace MP272_Mouse_Application_Program
             Define.Top = this.Top;
             Define.Left = this.Left;
 
-            m = SclaeForm.Scale();
+            m = ScaleForm.Scale();
 
             upicon.Visibility = Visibility.Collapsed;
             upicon.IsEnabled = false;

@@ -12,16 +12,6 @@ namespace MainPage
         internal const int GWL_EXSTYLE = -20;
         internal const uint WS_EX_TOOLWINDOW = 0x00000080;
 
-        internal static class GWL
-        {
-            internal const int GWL_EXSTYLE = -20;
-        }
-
-        internal static class WS
-        {
-            internal const uint WS_EX_TOOLWINDOW = 0x00000080;
-        }
-
         [StructLayout(LayoutKind.Sequential)]
         internal struct HIDD_ATTRIBUTES
         {

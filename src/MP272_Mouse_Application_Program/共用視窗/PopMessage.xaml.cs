@@ -102,7 +102,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            m = SclaeForm.Scale();
+            m = ScaleForm.Scale();
             System.IntPtr windowHandle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
 
             NativeMethods.SetWindowLong(windowHandle, -20, 0x80);

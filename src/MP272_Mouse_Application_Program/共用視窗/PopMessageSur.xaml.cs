@@ -20,7 +20,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
     public partial class PopMessageSur : Window
     {
         /// <summary>
-        /// Scale matrix from SclaeForm.Scale(), read only to scale the fixed position offsets in
+        /// Scale matrix from ScaleForm.Scale(), read only to scale the fixed position offsets in
         /// MessageL_Loaded.
         /// </summary>
         private Matrix m;
@@ -115,7 +115,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
         /// </summary>
         private void MessageL_Loaded(object sender, RoutedEventArgs e)
         {
-            m = SclaeForm.Scale();
+            m = ScaleForm.Scale();
             System.IntPtr windowHandle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
 
             NativeMethods.SetWindowLong(windowHandle, -20, 0x80);

@@ -217,7 +217,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
             StartListDevice.Interval = new TimeSpan(0, 0, 0, 0, 10);
             StartListDevice.Tick += StartListDevice_Tick;
 
-            this.m = MainPage.SclaeForm.Scale();
+            this.m = MainPage.ScaleForm.Scale();
             IntPtr windowHandle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
             MainPage.NativeMethods.SetWindowLong(windowHandle, -20, 128u);
             MainPage.Functions.SetControl(this.Main.Children);

@@ -111,7 +111,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            this.m = MainPage.SclaeForm.Scale();
+            this.m = MainPage.ScaleForm.Scale();
             // The native handle exists only after the window has been shown, so this runs in
             // Loaded rather than in the constructor.
             IntPtr windowHandle = new System.Windows.Interop.WindowInteropHelper(this).Handle;

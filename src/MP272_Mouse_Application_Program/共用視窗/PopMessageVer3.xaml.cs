@@ -442,9 +442,9 @@ namespace MP272_Mouse_Application_Program.共用視窗
             StartListDevice.Interval = new TimeSpan(0, 0, 0, 0, 200);
             StartListDevice.Tick += new EventHandler(StartListDevice_Tick);
 
-            m = MainPage.SclaeForm.Scale();
+            m = MainPage.ScaleForm.Scale();
             IntPtr handle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
-            MainPage.NativeMethods.SetWindowLong(handle, MainPage.NativeMethods.GWL.GWL_EXSTYLE, MainPage.NativeMethods.WS.WS_EX_TOOLWINDOW);
+            MainPage.NativeMethods.SetWindowLong(handle, MainPage.NativeMethods.GWL_EXSTYLE, MainPage.NativeMethods.WS_EX_TOOLWINDOW);
             MainPage.Functions.SetControl(Main.Children);
             this.TitleName.Content = MainPage.Language.Text091;
             this.MessageL.Text = MainPage.Language.Text105;

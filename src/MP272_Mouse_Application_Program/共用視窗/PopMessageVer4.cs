@@ -112,9 +112,9 @@ namespace MP272_Mouse_Application_Program.共用視窗
 
         private void MessageL_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            m = MainPage.SclaeForm.Scale();
+            m = MainPage.ScaleForm.Scale();
             IntPtr handle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
-            MainPage.NativeMethods.SetWindowLong(handle, MainPage.NativeMethods.GWL.GWL_EXSTYLE, MainPage.NativeMethods.WS.WS_EX_TOOLWINDOW);
+            MainPage.NativeMethods.SetWindowLong(handle, MainPage.NativeMethods.GWL_EXSTYLE, MainPage.NativeMethods.WS_EX_TOOLWINDOW);
     
             TitleName.Content = MainPage.Language.Text104;
             this.MessageL1.Text = MainPage.Language.Text078;

@@ -112,7 +112,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            m = MainPage.SclaeForm.Scale();
+            m = MainPage.ScaleForm.Scale();
             var helper = new WindowInteropHelper(this);
             IntPtr hwnd = helper.Handle;
             // Replacing the extended style with WS_EX_TOOLWINDOW keeps the dialog off the taskbar.

@@ -10,7 +10,7 @@ using System.Windows.Media;
 
 namespace MainPage
 {
-    class SclaeForm
+    class ScaleForm
     {
         /// <summary>
         /// M11 is the horizontal ratio and M22 the vertical one. The screen's DPI is read, so it
