@@ -46,10 +46,9 @@ namespace MainPage
         #region 檢查是否有網路
         internal static bool checkfail = false;
         internal static bool checkweb = false;
-        private static bool Result;
         private static System.Xml.XmlTextReader XR;
-        private static string zz;
-        private static int zzz;
+        private static string ItemVersion;
+        private static int ForIndex;
         internal static System.Net.HttpWebRequest httpRequest;
         internal static System.Net.HttpWebResponse httpResponse;
         #endregion
@@ -242,7 +241,7 @@ namespace MainPage
             ShowPStr = string.Empty;
             for (int i = 0; i < Pstr.Length - 1; i++)
             {
-                if (Convert.ToInt32(Pstr[i]) != 0)
+                if (Pstr[i] != 0)
                 {
                     ShowPStr = ShowPStr + System.Text.Encoding.GetEncoding("BIG5").GetString(Pstr, i, 1);
                 }
@@ -270,7 +269,7 @@ namespace MainPage
             ShowPStr = string.Empty;
             for (int i = 0; i < Pstr.Length - 1; i++)
             {
-                if (Convert.ToInt32(Pstr[i]) != 0)
+                if (Pstr[i] != 0)
                 {
                     ShowPStr = ShowPStr + System.Text.Encoding.GetEncoding("BIG5").GetString(Pstr, i, 1);
                 }
@@ -307,7 +306,6 @@ namespace MainPage
                 if (!File.Exists(Define.ISPDLL))
                 {
                     new FileStream(Define.ISPDLL, FileMode.OpenOrCreate).Close();
-                    File.Exists(Define.ISPDLL);
                 }
             }
             catch (IOException ex)
@@ -321,14 +319,14 @@ namespace MainPage
             {
                 HIDFunction.GetDevice(DevicePath, 0);
                 Array.Resize(ref SFBuffer, Math.Max(SFBuffer.Length, HIDFunction.OpenCapabilities.FeatureReportByteLength));
-                result = NativeMethods.HidD_SetFeature(HIDFunction.OpenHIDHandle, SFBuffer, Convert.ToUInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength));
+                result = NativeMethods.HidD_SetFeature(HIDFunction.OpenHIDHandle, SFBuffer, HIDFunction.OpenCapabilities.FeatureReportByteLength);
                 Functions.DelayTime(Define.CommandDelay);
                 Functions.CloseHandle(HIDFunction.OpenHIDHandle);
                 return (result);
             }
             else
             {
-                return (Result = false);
+                return false;
             }
         }
         internal static byte[] HIDSetFeature(byte[] SFBuffer, object DevicePath, object HIDDevicePath, int ReturnLength, byte ReturnID, int Checkbyte)
@@ -342,7 +340,7 @@ namespace MainPage
                     i++;
                     HIDFunction.GetDevice(DevicePath, 0);
                     Array.Resize(ref SFBuffer, Math.Max(SFBuffer.Length, HIDFunction.OpenCapabilities.FeatureReportByteLength));
-                    result = NativeMethods.HidD_SetFeature(HIDFunction.OpenHIDHandle, SFBuffer, Convert.ToUInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength));
+                    result = NativeMethods.HidD_SetFeature(HIDFunction.OpenHIDHandle, SFBuffer, HIDFunction.OpenCapabilities.FeatureReportByteLength);
                     CloseHandle(HIDFunction.OpenHIDHandle);
                     DelayTime(150);
                     
@@ -385,7 +383,7 @@ namespace MainPage
         internal static string Send(string FeatureBData, object DevicePath)
         {
             byte[] FBuffer;
-            string[] FData, SResult, strArr = null;
+            string[] FData;
             string Message;
             int i;
             bool Result;
@@ -393,7 +391,7 @@ namespace MainPage
             {
                 if ((FeatureBData != null) && (FeatureBData.Length != 0))
                 {
-                    FData = new string[Convert.ToInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength)];
+                    FData = new string[HIDFunction.OpenCapabilities.FeatureReportByteLength];
                     char[] MyChar = { ',' };
                     FData = FeatureBData.Split(MyChar, FData.Length, StringSplitOptions.RemoveEmptyEntries);
                     FBuffer = new byte[FData.Length + 1];
@@ -482,7 +480,7 @@ namespace MainPage
         {
             string[] ReturnByte = new string[4];
             int AddressData;
-            Byte[] Buffer = new Byte[Convert.ToInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength)];
+            Byte[] Buffer = new Byte[HIDFunction.OpenCapabilities.FeatureReportByteLength];
             bool Result, Result2, Result3, Result4;
             string[] strArr;
 
@@ -532,12 +530,12 @@ namespace MainPage
 
                         }
                         
-                            Buffer = GetFeature(Functions.ReportID, DevicePath, Convert.ToInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength));
+                            Buffer = GetFeature(Functions.ReportID, DevicePath, HIDFunction.OpenCapabilities.FeatureReportByteLength);
 
                         if (Buffer[0] != 0xff)
                         {
-                            ReturnByte[0] = Convert.ToString(string.Format("{0:X2}", Buffer[Functions.MDataADD]));
-                            ReturnByte[1] = Convert.ToString(string.Format("{0:X4}", AddressData));
+                            ReturnByte[0] = string.Format("{0:X2}", Buffer[Functions.MDataADD]);
+                            ReturnByte[1] = string.Format("{0:X4}", AddressData);
                             ReturnByte[3] = "00";
                         }
                     }
@@ -557,9 +555,9 @@ namespace MainPage
                         }
                         if (HIDFunction.Attributes.VersionNumber >= 0x2200 && HIDFunction.Attributes.VersionNumber <= 0x2301)
                         {
-                            Buffer = GetFeature(Functions.ReportID, DevicePath, Convert.ToInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength));
+                            Buffer = GetFeature(Functions.ReportID, DevicePath, HIDFunction.OpenCapabilities.FeatureReportByteLength);
                         }
-                        ReturnByte[1] = Convert.ToString(string.Format("{0:X4}", AddressData));
+                        ReturnByte[1] = string.Format("{0:X4}", AddressData);
                         if (AddData.CompareTo("") == 0)
                         {
                             ReturnByte[0] = "00";
@@ -582,9 +580,9 @@ namespace MainPage
                             return strArr;
                         }
 
-                        Buffer = GetFeature(Functions.ReportID, DevicePath, Convert.ToInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength));
-                        ReturnByte[0] = Convert.ToString(string.Format("{0:X2}", Buffer[Functions.SDataADD]));
-                        ReturnByte[1] = Convert.ToString(string.Format("{0:X2}", AddressData));
+                        Buffer = GetFeature(Functions.ReportID, DevicePath, HIDFunction.OpenCapabilities.FeatureReportByteLength);
+                        ReturnByte[0] = string.Format("{0:X2}", Buffer[Functions.SDataADD]);
+                        ReturnByte[1] = string.Format("{0:X2}", AddressData);
                         ReturnByte[3] = "00";
 
                     }
@@ -607,9 +605,9 @@ namespace MainPage
                         }
                         if (HIDFunction.Attributes.VersionNumber >= 0x2200 && HIDFunction.Attributes.VersionNumber <= 0x2301)
                         {
-                            Buffer = GetFeature(Functions.ReportID, DevicePath, Convert.ToInt32(HIDFunction.OpenCapabilities.FeatureReportByteLength));
+                            Buffer = GetFeature(Functions.ReportID, DevicePath, HIDFunction.OpenCapabilities.FeatureReportByteLength);
                         }
-                        ReturnByte[1] = Convert.ToString(string.Format("{0:X2}", AddressData));
+                        ReturnByte[1] = string.Format("{0:X2}", AddressData);
                         if (AddData.CompareTo("") == 0)
                         {
                             ReturnByte[0] = "00";
@@ -920,7 +918,7 @@ namespace MainPage
             {
                 for (int i = 2; 17 >= i; i++)
                 {
-                    Guid = Guid + Convert.ToString(string.Format("{0:X2}", (ReadGuid[i])));
+                    Guid = Guid + string.Format("{0:X2}", ReadGuid[i]);
                 }
             }
             else
@@ -1063,7 +1061,7 @@ namespace MainPage
             }
             return Binary;
         }
-        internal static string[] RetuenKeyboardHScanCode(int VirtualKeyCode, int Code1, int Code2, int Code3)
+        internal static string[] ReturnKeyboardHScanCode(int VirtualKeyCode, int Code1, int Code2, int Code3)
         {
             switch (VirtualKeyCode)
             {
@@ -1487,9 +1485,7 @@ namespace MainPage
         }
         internal static string SmallerString(string Data, int SmallerLength)
         {
-            string TrueDATA = string.Empty;
             byte[] Temp1 = System.Text.Encoding.Unicode.GetBytes(Data);
-            int Times = 0;
             if (Temp1.Length <= SmallerLength)
             {
                 return Data;
@@ -1498,7 +1494,6 @@ namespace MainPage
             {
                 Data = Data.Remove(Data.Length - 1);
                 Temp1 = System.Text.Encoding.Unicode.GetBytes(Data);
-                Times++;
             }
             return (Data + "...");
         }
@@ -1508,19 +1503,19 @@ namespace MainPage
             {
                 if (Control[c1].GetType().Name == "Grid")
                 {
-                    Grid z = (Grid)Control[c1];
-                    SetControl(z.Children);
+                    Grid Child = (Grid)Control[c1];
+                    SetControl(Child.Children);
                 }
                 else if (Control[c1].GetType().Name == "ComboBox")
                 {
-                    ComboBox z = (ComboBox)Control[c1];
-                    z.FontFamily = new FontFamily(Language.FontName);
-                    if (z.Items.Count != 0)
+                    ComboBox Child = (ComboBox)Control[c1];
+                    Child.FontFamily = new FontFamily(Language.FontName);
+                    if (Child.Items.Count != 0)
                     {
                         ComboBoxItem Item;
-                        for (int i = 0; z.Items.Count > i; i++)
+                        for (int i = 0; Child.Items.Count > i; i++)
                         {
-                            Item = (ComboBoxItem)z.Items[i];
+                            Item = (ComboBoxItem)Child.Items[i];
                             Item.FontFamily = new FontFamily(Language.FontName);
                         }
                         
@@ -1528,34 +1523,34 @@ namespace MainPage
                 }
                 else if (Control[c1].GetType().Name == "Label")
                 {
-                    Label z = (Label)Control[c1];
-                    z.FontFamily = new FontFamily(Language.FontName);
+                    Label Child = (Label)Control[c1];
+                    Child.FontFamily = new FontFamily(Language.FontName);
                 }
                 else if (Control[c1].GetType().Name == "TextBlock")
                 {
-                    TextBlock z = (TextBlock)Control[c1];
-                    z.FontFamily = new FontFamily(Language.FontName);
+                    TextBlock Child = (TextBlock)Control[c1];
+                    Child.FontFamily = new FontFamily(Language.FontName);
                 }
                 else if (Control[c1].GetType().Name == "RadioButton")
                 {
-                    RadioButton z = (RadioButton)Control[c1];
-                    z.FontFamily = new FontFamily(Language.FontName);
+                    RadioButton Child = (RadioButton)Control[c1];
+                    Child.FontFamily = new FontFamily(Language.FontName);
                 }
                 else if (Control[c1].GetType().Name == "TextBox")
                 {
-                    TextBox z = (TextBox)Control[c1];
-                    z.FontFamily = new FontFamily(Language.FontName);
+                    TextBox Child = (TextBox)Control[c1];
+                    Child.FontFamily = new FontFamily(Language.FontName);
                 }
                 else if (Control[c1].GetType().Name == "ListBox")
                 {
-                    ListBox z = (ListBox)Control[c1];
-                    z.FontFamily = new FontFamily(Language.FontName);
-                    if (z.Items.Count != 0)
+                    ListBox Child = (ListBox)Control[c1];
+                    Child.FontFamily = new FontFamily(Language.FontName);
+                    if (Child.Items.Count != 0)
                     {
                         ListBoxItem Item;
-                        for (int i = 0; z.Items.Count > i; i++)
+                        for (int i = 0; Child.Items.Count > i; i++)
                         {
-                            Item = (ListBoxItem)z.Items[i];
+                            Item = (ListBoxItem)Child.Items[i];
                             Item.FontFamily = new FontFamily(Language.FontName);
                         }
                     }
@@ -1611,9 +1606,9 @@ namespace MainPage
                                 if (XR.LocalName == "item" && XR.NodeType == System.Xml.XmlNodeType.Element && XR["name"].Contains("ELVAVEL Armoury Driver"))
                                 {
                                     Define.HTTPDriverItemName = XR["name"];
-                                    zzz = XR["name"].IndexOf("for");
-                                    zz = XR["name"].Remove(zzz).Replace("ELVAVEL Armoury Driver", "").Trim();
-                                    if (Convert.ToSingle(zz) > Convert.ToSingle(Define.UIVersion))
+                                    ForIndex = XR["name"].IndexOf("for");
+                                    ItemVersion = XR["name"].Remove(ForIndex).Replace("ELVAVEL Armoury Driver", "").Trim();
+                                    if (Convert.ToSingle(ItemVersion) > Convert.ToSingle(Define.UIVersion))
                                     {
                                         while (XR.Read())
                                         {
@@ -1769,8 +1764,8 @@ namespace MainPage
                     if (nType == System.Xml.XmlNodeType.Element && XR.LocalName == "item" && XR["name"].Contains(Define.MouseName + " Firmware Update Tool V"))
                     {
                         Define.HTTPFWItemName = XR["name"];
-                        zz = XR["name"].Replace(Define.MouseName + " Firmware Update Tool V", "").Trim();
-                        if (Convert.ToSingle(zz) > Convert.ToSingle(Define.UIVersion))
+                        ItemVersion = XR["name"].Replace(Define.MouseName + " Firmware Update Tool V", "").Trim();
+                        if (Convert.ToSingle(ItemVersion) > Convert.ToSingle(Define.UIVersion))
                         {
                             while (XR.Read())
                             {

@@ -23,7 +23,7 @@ namespace MainPage
         /// Candidate device paths, cleared and refilled by every ListForHidDevice call and shrunk
         /// in place by its filters.
         /// </summary>
-        internal static ArrayList str = new ArrayList();
+        internal static ArrayList CandidatePaths = new ArrayList();
         internal static ArrayList KBstr = new ArrayList();
         internal static NativeMethods.HidCaps OpenCapabilities;
         internal static NativeMethods.HIDD_ATTRIBUTES Attributes;
@@ -44,26 +44,18 @@ namespace MainPage
         internal static ArrayList DeviceMName = new ArrayList();
         #endregion
         #region 抓取Report
-        static IntPtr PreparsedData2 = IntPtr.Zero;
+        static IntPtr PreparsedData = IntPtr.Zero;
         #endregion
         #endregion
 
         #region ==HID設備尋找==
-        internal static System.Collections.ArrayList[] ListForHidDevice()
+        internal static ArrayList[] ListForHidDevice()
         {
             string DevicePath = "";
             bool Success;
-            IntPtr hInfoSet;
             int Index = 0;
-            IntPtr Size = IntPtr.Zero;
             NativeMethods.DeviceInterfaceData oInterface = new NativeMethods.DeviceInterfaceData();
-            DevicePath = "";
-            Success = false;
-            hInfoSet = IntPtr.Zero;
-            Index = 0;
-            Size = IntPtr.Zero;
-            oInterface = new NativeMethods.DeviceInterfaceData();
-            hInfoSet = NativeMethods.SetupDiGetClassDevs(ref HID_GUID, null, IntPtr.Zero, 18);
+            IntPtr hInfoSet = NativeMethods.SetupDiGetClassDevs(ref HID_GUID, null, IntPtr.Zero, 18);
 
             // The structure's size field has to match its layout for the process bitness; any
             // other pointer size returns null, so callers must allow for null.
@@ -75,9 +67,9 @@ namespace MainPage
                 return null;
 
             // Index 0 is fetched first, and the loop asks for each next index until a call fails;
-            // if nothing is found, str stays empty.
+            // if nothing is found, CandidatePaths stays empty.
             Success = NativeMethods.SetupDiEnumDeviceInterfaces(hInfoSet, 0, ref HID_GUID, (uint)Index, ref oInterface);
-            str.Clear();
+            CandidatePaths.Clear();
 
             
             do
@@ -85,7 +77,7 @@ namespace MainPage
                 if (Success)
                 {
                     DevicePath = GetDevicePath(hInfoSet, ref oInterface);
-                    str.Add(DevicePath);     //組合裝置識別碼
+                    CandidatePaths.Add(DevicePath);     //組合裝置識別碼
                     Index = Index + 1;       //將Index加1準備找下個裝置
                     Success = NativeMethods.SetupDiEnumDeviceInterfaces(hInfoSet, 0, ref HID_GUID, (uint)Index, ref oInterface);//尋找目前電腦上其他裝置
                 }
@@ -97,12 +89,12 @@ namespace MainPage
             // since GetDevice resets OpenCapabilities before reading. Both branches step i back
             // one so the entry shifted into slot i is checked next; removing at i = 0 sets i to
             // -1, and the loop brings it back to 0.
-            for(int i = 0 ; i < str.Count ; i++)
+            for(int i = 0 ; i < CandidatePaths.Count ; i++)
             {
-                Define.CompareDevice = GetDevice(str[i], 2);
+                Define.CompareDevice = GetDevice(CandidatePaths[i], 2);
                 if (OpenCapabilities.FeatureReportByteLength == 0)
                 {
-                    str.RemoveAt(i);
+                    CandidatePaths.RemoveAt(i);
                     if(i == 0)
                     {
                         i = -1;
@@ -117,17 +109,17 @@ namespace MainPage
             // A path stays if it contains any VIDAry text as a case-sensitive substring; e.g. a
             // path holding "12cf" fails at j = 0, matches at j = 1 and is kept, while a path
             // matching none is removed when j reaches the last entry.
-            for(int i = 0 ; i < str.Count ; i++)
+            for(int i = 0 ; i < CandidatePaths.Count ; i++)
             {
                 for(int j = 0 ; j < ShareCode.VIDAry.Length ; j++)
                 {
-                    if (str[i].ToString().Contains(ShareCode.VIDAry[j]))
+                    if (CandidatePaths[i].ToString().Contains(ShareCode.VIDAry[j]))
                     {
                         break;
                     }
                     else if(j + 1 == ShareCode.VIDAry.Length)
                     {   
-                        str.RemoveAt(i);
+                        CandidatePaths.RemoveAt(i);
                         i--;
                         break;
                     }
@@ -135,17 +127,17 @@ namespace MainPage
             }
 
             // Same test against PIDAry.
-            for (int i = 0; i < str.Count ; i++)
+            for (int i = 0; i < CandidatePaths.Count ; i++)
             {
                 for (int j = 0; j < ShareCode.PIDAry.Length; j++)
                 {
-                    if (str[i].ToString().Contains(ShareCode.PIDAry[j]))
+                    if (CandidatePaths[i].ToString().Contains(ShareCode.PIDAry[j]))
                     {
                         break;
                     }
                     else if (j + 1 == ShareCode.PIDAry.Length)
                     {
-                        str.RemoveAt(i);
+                        CandidatePaths.RemoveAt(i);
                         i--;
                         break;
                     }
@@ -161,35 +153,35 @@ namespace MainPage
             DeviceMName.Clear();
 
             ArrayList strKB = new ArrayList();
-            ArrayList str1 = new ArrayList();
+            ArrayList Mi00Paths = new ArrayList();
 
-            for (int i = 0; i < str.Count; i++)//MI_00是鍵盤
+            for (int i = 0; i < CandidatePaths.Count; i++)//MI_00是鍵盤
             {
-                if (str[i].ToString().Contains("mi_00"))
+                if (CandidatePaths[i].ToString().Contains("mi_00"))
                 {
                     // Only the side effects are used: OpenCapabilities is refreshed and
                     // Functions.VersionSelect runs for this path.
-                    GetDevice(str[i], 2);
-                    str1.Add(str[i]);
-                    str.RemoveAt(i);
+                    GetDevice(CandidatePaths[i], 2);
+                    Mi00Paths.Add(CandidatePaths[i]);
+                    CandidatePaths.RemoveAt(i);
                     i--;
                 }
             }
-            for (int i = 0; i < str.Count; i++)
+            for (int i = 0; i < CandidatePaths.Count; i++)
             {
-                if (str[i].ToString().Contains("col03"))
+                if (CandidatePaths[i].ToString().Contains("col03"))
                 {
-                    strKB.Add(str[i]);
-                    str.RemoveAt(i);
+                    strKB.Add(CandidatePaths[i]);
+                    CandidatePaths.RemoveAt(i);
                     i--;
                 }
             }
 
-            for (int i = 0; i < str1.Count; i++)
+            for (int i = 0; i < Mi00Paths.Count; i++)
             {
                 // FunctionNum 1 appends the name and manufacturer name during the call, and VID,
-                // PID and version are added next, so all five lists gain one entry per str1 path.
-                Define.CompareDevice = GetDevice(str1[i], 1);
+                // PID and version are added next, so all five lists gain one entry per mi_00 path.
+                Define.CompareDevice = GetDevice(Mi00Paths[i], 1);
 
                 DeviceVID.Add(Define.CompareDevice.VendorID);
                 DevicePID.Add(Define.CompareDevice.ProductID);
@@ -197,9 +189,9 @@ namespace MainPage
             }
 
             // Keeps a device only if its version number is in SNAry; e.g. 0x2901 matches at j = 0,
-            // whereas a version matching none removes index i from str1 and all five lists
+            // whereas a version matching none removes index i from the mi_00 paths and all five lists
             // together, and from strKB the first col03 path of the same VID and PID, if any.
-            for (int i = 0; i < str1.Count; i++)
+            for (int i = 0; i < Mi00Paths.Count; i++)
             {
                 for (int j = 0; j < ShareCode.SNAry.Length; j++)
                 {
@@ -211,13 +203,13 @@ namespace MainPage
                     {
                         for (int k = 0; k < strKB.Count; k++)
                         {
-                            if (strKB[k].ToString().StartsWith(str1[i].ToString().Remove(str1[i].ToString().IndexOf("mi_00"))))
+                            if (strKB[k].ToString().StartsWith(Mi00Paths[i].ToString().Remove(Mi00Paths[i].ToString().IndexOf("mi_00"))))
                             {
                                 strKB.RemoveAt(k);
                                 break;
                             }
                         }
-                        str1.RemoveAt(i);
+                        Mi00Paths.RemoveAt(i);
                         DeviceName.RemoveAt(i);
                         DeviceMName.RemoveAt(i);
                         DeviceVID.RemoveAt(i);
@@ -231,8 +223,8 @@ namespace MainPage
             // Layout: 0 mi_00 paths, 1 names, 2 manufacturer names, 3 VIDs, 4 PIDs, 5 versions, 6
             // col03 paths. Entries 1 to 5 are the static lists themselves, so the next call clears
             // them under the caller.
-            System.Collections.ArrayList[] Arr = new ArrayList[7];
-            Arr[0] = str1;
+            ArrayList[] Arr = new ArrayList[7];
+            Arr[0] = Mi00Paths;
             Arr[1] = DeviceName;
             Arr[2] = DeviceMName;
             Arr[3] = DeviceVID;
@@ -273,7 +265,7 @@ namespace MainPage
             if (DevicePath.ToString().Length > 0)
             {
                 OpenHIDHandle = NativeMethods.CreateFile(DevicePath.ToString(), 0, 3, IntPtr.Zero, 3, 0xC0000000, IntPtr.Zero);
-                Attributes.Size = (ushort)Marshal.SizeOf(Attributes);
+                Attributes.Size = Marshal.SizeOf(Attributes);
                 NativeMethods.HidD_GetAttributes(OpenHIDHandle, out Attributes);
                 // Runs for every opened path with the codes just read, whatever FunctionNum is.
                 Functions.VersionSelect(Attributes.VendorID, Attributes.ProductID, Attributes.VersionNumber);
@@ -314,18 +306,18 @@ namespace MainPage
         {
             // Works on the static OpenHIDHandle, not DeviceHandle, so GetDevice must store the
             // handle there first; every caller here passes that same handle.
-            PreparsedData2 = IntPtr.Zero;
+            PreparsedData = IntPtr.Zero;
             try
             {
                 // -1 is the invalid handle value from a failed CreateFile; skipping leaves
                 // OpenCapabilities as the caller reset it, with every length zero.
                 if ((int)OpenHIDHandle != -1)
                 {
-                    NativeMethods.HidD_GetPreparsedData(OpenHIDHandle, ref PreparsedData2);                 
-                    NativeMethods.HidP_GetCaps(PreparsedData2, ref OpenCapabilities);
+                    NativeMethods.HidD_GetPreparsedData(OpenHIDHandle, ref PreparsedData);                 
+                    NativeMethods.HidP_GetCaps(PreparsedData, ref OpenCapabilities);
                     // The preparsed data is freed straight after HidP_GetCaps, so only the copied
                     // capabilities outlive this call.
-                    NativeMethods.HidD_FreePreparsedData(ref PreparsedData2);                  
+                    NativeMethods.HidD_FreePreparsedData(ref PreparsedData);                  
                 }
             }
             catch (AccessViolationException)
@@ -336,7 +328,7 @@ namespace MainPage
         //移除不需要的裝置
         private static void RemoveAtDevice(int Address)
         {
-            str.RemoveAt(Address);
+            CandidatePaths.RemoveAt(Address);
             DeviceName.RemoveAt(Address);
             DeviceMName.RemoveAt(Address);
             DeviceVID.RemoveAt(Address);

@@ -20,7 +20,6 @@ namespace MainPage
                         Control.Background = Image;
                     }
                     if (LC != null) { Control.Foreground = LC; }
-                    Image = null;
                 }
             }
             catch (ArgumentNullException) { MessageBox.Show("Error", "Test"); }
@@ -29,7 +28,7 @@ namespace MainPage
         internal static void BackGround(Window Control, Uri Source)
         {
             ImageBrush Image = new ImageBrush();
-            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; Image = null; }
+            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; }
             catch (ArgumentNullException)
             {
                 MessageBox.Show("Error", "Test");
@@ -39,49 +38,49 @@ namespace MainPage
         internal static void BackGround(Slider Control, Uri Source)
         {
             ImageBrush Image = new ImageBrush();
-            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; Image = null; }
+            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; }
             catch (ArgumentNullException) { MessageBox.Show("Error", "Test"); }
         }
 
         internal static void BackGround(ListBoxItem Control, Uri Source)
         {
             ImageBrush Image = new ImageBrush();
-            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; Image = null; }
+            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; }
             catch (ArgumentNullException) { MessageBox.Show("Error", "Test"); }
         }
 
         internal static void BackGround(ComboBox Control, Uri Source)
         {
             ImageBrush Image = new ImageBrush();
-            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; Image = null; }
+            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; }
             catch (ArgumentNullException) { MessageBox.Show("Error", "Test"); }
         }
 
         internal static void BackGround(RadioButton Control, Uri Source)
         {
             ImageBrush Image = new ImageBrush();
-            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; Image = null; }
+            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; }
             catch (ArgumentNullException) { MessageBox.Show("Error", "Test"); }
         }
 
         internal static void BackGround(TextBox Control, Uri Source, SolidColorBrush LC)
         {
             ImageBrush Image = new ImageBrush();
-            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; Control.Foreground = LC; Image = null; }
+            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; Control.Foreground = LC; }
             catch (ArgumentNullException) { MessageBox.Show("Error", "Test"); }
         }
 
         internal static void BackGround(TextBox Control, Uri Source)
         {
             ImageBrush Image = new ImageBrush();
-            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; Image = null; }
+            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; }
             catch (ArgumentNullException) { MessageBox.Show("Error", "Test"); }
         }
 
         internal static void BackGround(TextBlock Control, Uri Source)
         {
             ImageBrush Image = new ImageBrush();
-            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; Image = null; }
+            try { Image.ImageSource = new BitmapImage(Source); Control.Background = Image; }
             catch (ArgumentNullException) { MessageBox.Show("Error", "Test"); }
         }
 

@@ -1,11 +1,6 @@
 /*
- * Declares one shared store of display strings and string tables as static fields, plus one
- * integer and one registry key handle. Microsoft.Win32 is imported only for the RegistryKey type.
- * Nothing here assigns a value, so every string and array reads as null, and the integer reads as
- * 0, until some other code writes them. Because every field is static and internal, all classes in
- * the assembly read and write the same single copy, and a new value is seen by every later reader
- * at once. Text must be set before screens read it, because a control that already copied a string
- * keeps that copy when the field changes.
+ * The display strings that the screens read, which LanguageSelect fills in the chosen language,
+ * and the key tables, as static fields.
  */
 using Microsoft.Win32;
 
@@ -13,17 +8,7 @@ namespace MainPage
 {
   internal partial class Language
   {
-    /// <summary>
-    /// Private, so only members of Language can reach it, and it stays null until assigned. A
-    /// RegistryKey holds an operating-system handle that stays open until it is closed or disposed,
-    /// so any code that stores an opened key here is responsible for closing it.
-    /// </summary>
     private static RegistryKey Regkey;
-    /// <summary>
-    /// Numbered menu texts run from MainMenuItem1 to MainMenuItem47 with no gaps. The number is
-    /// only a position in this list, and nothing here ties a number to a particular menu entry, so
-    /// check every reader before renumbering a field or reusing one.
-    /// </summary>
     internal static string MainMenuItem1;
     internal static string MainMenuItem2;
     internal static string MainMenuItem3;
@@ -71,10 +56,6 @@ namespace MainPage
     internal static string MainMenuItem45;
     internal static string MainMenuItem46;
     internal static string MainMenuItem47;
-    /// <summary>
-    /// A second numbered series, S1 to S100. Each field is an independent string with no array
-    /// behind it, so code cannot loop over them by index and must name each field directly.
-    /// </summary>
     internal static string S1;
     internal static string S2;
     internal static string S3;
@@ -107,11 +88,6 @@ namespace MainPage
     internal static string S30;
     internal static string S31;
     internal static string S32;
-    /// <summary>
-    /// The series jumps from S32 to S34, and no field named S33 exists. Code that builds these
-    /// names by counting, such as a reflection lookup by formatted name, finds no field for 33 and
-    /// must skip it.
-    /// </summary>
     internal static string S34;
     internal static string S35;
     internal static string S36;
@@ -179,25 +155,10 @@ namespace MainPage
     internal static string S98;
     internal static string S99;
     internal static string S100;
-    /// <summary>
-    /// Lan is the only integer field. As a static int it starts at 0, so every reader sees 0 until
-    /// something assigns it, and 0 must therefore be a valid setting. Nothing here notifies open
-    /// screens when it changes, so texts already on screen stay as they were until the code that
-    /// shows them reads the fields again.
-    /// </summary>
     internal static int Lan;
-    /// <summary>
-    /// Holds a font name as a plain string rather than a font object. Building a font from it, and
-    /// handling a null or unknown name, is left to the code that reads it.
-    /// </summary>
     internal static string FontName;
     internal static string ASUSAPName;
     internal static string ButtonName;
-    /// <summary>
-    /// Key-function labels run from 1 to 49. An underscore suffix, as in KeyFunction1_1 and
-    /// KeyFunction1_2, marks an extra string declared right after its base entry, so adding another
-    /// suffixed entry never shifts a base number. Only 1, 2, 5 and 12 have suffixed entries.
-    /// </summary>
     internal static string KeyFunction1;
     internal static string KeyFunction1_1;
     internal static string KeyFunction1_2;
@@ -256,10 +217,6 @@ namespace MainPage
     internal static string KeyFunction47;
     internal static string KeyFunction48;
     internal static string KeyFunction49;
-    /// <summary>
-    /// From here on, fields are named for a use rather than numbered. Each one stands alone, so
-    /// adding or removing one affects only the code that names it.
-    /// </summary>
     internal static string qustionText;
     internal static string AngelText;
     internal static string PollingText;
@@ -269,26 +226,13 @@ namespace MainPage
     internal static string ACCELERATIONText;
     internal static string DLoadStText;
     internal static string ELoadStText;
-    /// <summary>
-    /// Title and body are separate fields, so each can be assigned on its own. One being set says
-    /// nothing about whether the other is.
-    /// </summary>
     internal static string MessagetitText;
     internal static string MessageText;
-    /// <summary>
-    /// Single texts for individual conditions. Like every field here, each is null until written,
-    /// so a reader that needs non-null text must check it or run after the assignment.
-    /// </summary>
     internal static string NoLeftKey;
     internal static string MacroFull;
     internal static string NoFunction;
     internal static string EXIT;
     internal static string ShowAPP;
-    /// <summary>
-    /// A third numbered series, Text001 to Text123. The names use three digits padded with zeros,
-    /// so they sort in numeric order by name. Formatting a number with the "D3" pattern reproduces
-    /// the digit part of a name: 7 gives "007", so 7 maps to Text007, and 123 gives "123".
-    /// </summary>
     internal static string Text001;
     internal static string Text002;
     internal static string Text003;
@@ -397,10 +341,6 @@ namespace MainPage
     internal static string Text106;
     internal static string Text107;
     internal static string Text108;
-    /// <summary>
-    /// Text108 is followed directly by Text110, and no Text109 exists, so a name formed from 109
-    /// matches no field.
-    /// </summary>
     internal static string Text110;
     internal static string Text111;
     internal static string Text112;
@@ -415,19 +355,7 @@ namespace MainPage
     internal static string Text121;
     internal static string Text122;
     internal static string Text123;
-    /// <summary>
-    /// Arrays of strings, one field per table. Neither the length nor the contents is fixed here,
-    /// and each field is null until an array is assigned. Indexing one before then throws
-    /// NullReferenceException, and an index past the assigned length throws
-    /// IndexOutOfRangeException. Assigning a new array replaces the table for all later readers.
-    /// Changing an element changes it in place for every holder of that same array object.
-    /// </summary>
     internal static string[] B04;
-    /// <summary>
-    /// The suffixes count in hexadecimal, so B09 is followed by B0A and B0F by B10. Code that forms
-    /// these names from a number needs a two-digit uppercase hex format: "X2" turns 10 into "0A"
-    /// and 164 into "A4".
-    /// </summary>
     internal static string[] B05;
     internal static string[] B06;
     internal static string[] B07;
@@ -494,10 +422,6 @@ namespace MainPage
     internal static string[] B44;
     internal static string[] B45;
     internal static string[] B46;
-    /// <summary>
-    /// B461 is the only four-character name in this run and sits between B46 and B47. It is outside
-    /// the two-digit hexadecimal count, so code stepping from 0x46 to 0x47 never produces its name.
-    /// </summary>
     internal static string[] B461;
     internal static string[] B47;
     internal static string[] B48;
@@ -589,16 +513,10 @@ namespace MainPage
     internal static string[] B9E;
     internal static string[] B9F;
     internal static string[] BA0;
-    /// <summary>
-    /// The two-digit run ends at BA4. After it, only the BE and BFF names below are declared.
-    /// </summary>
     internal static string[] BA1;
     internal static string[] BA2;
     internal static string[] BA3;
     internal static string[] BA4;
-    /// <summary>
-    /// A group of eight tables, BE0 to BE7, counted by a single digit after the E.
-    /// </summary>
     internal static string[] BE0;
     internal static string[] BE1;
     internal static string[] BE2;
@@ -607,11 +525,6 @@ namespace MainPage
     internal static string[] BE5;
     internal static string[] BE6;
     internal static string[] BE7;
-    /// <summary>
-    /// Each name in this group is a name from the group above with a 1 appended: BE0 becomes BE01,
-    /// and so on through BE7, which becomes BE71. There are eight names here, one for each name in
-    /// that group.
-    /// </summary>
     internal static string[] BE01;
     internal static string[] BE11;
     internal static string[] BE21;
@@ -620,10 +533,6 @@ namespace MainPage
     internal static string[] BE51;
     internal static string[] BE61;
     internal static string[] BE71;
-    /// <summary>
-    /// The last two tables share the FF suffix and differ only in the trailing digit, 1 or 2. Like
-    /// every array here, they are null until assigned.
-    /// </summary>
     internal static string[] BFF1;
     internal static string[] BFF2;
   }

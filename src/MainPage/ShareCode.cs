@@ -1,7 +1,6 @@
 /*
  * Holds the vendor, product and version codes that ListForHidDevice keeps devices by.
  */
-using System.Windows;
 namespace MainPage
 {
     class ShareCode
