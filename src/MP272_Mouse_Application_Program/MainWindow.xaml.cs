@@ -103,7 +103,7 @@ namespace MP272_Mouse_Application_Program
         /// </summary>
         private RegistryKey Regkey;
 
-        private string[] LanguageText;
+        private string[] FWTargetText;
         
         /// <summary>
         /// Language index from Language.LanguageSelect, passed as the last constructor argument of
@@ -114,7 +114,7 @@ namespace MP272_Mouse_Application_Program
         /// <summary>
         /// Holds the result of the native encrypt call made in the constructor.
         /// </summary>
-        private bool F = false;
+        private bool Encrypted = false;
         /// <summary>
         /// Handle on Ver.txt under Define.APFILEPATH. OpenDevice creates it, liveupdate_Tick
         /// appends each chunk and closes it on every ending path.
@@ -329,9 +329,9 @@ namespace MP272_Mouse_Application_Program
                     File.SetAttributes(RAWFolder + @"CYSATO.fbk", FileAttributes.Normal);
                 }
                 catch (SystemException) { }
-                // The encrypt call runs on the freshly written .raw file; its result goes into F
-                // and the .fbk file is hidden afterwards.
-                F = EncryptBriveriaLiveUpdateFile(RAWFolder + @"CYSATO.raw");
+                // The encrypt call runs on the freshly written .raw file; its result goes into
+                // Encrypted and the .fbk file is hidden afterwards.
+                Encrypted = EncryptBriveriaLiveUpdateFile(RAWFolder + @"CYSATO.raw");
                 File.SetAttributes(RAWFolder + @"CYSATO.fbk", FileAttributes.Hidden);
             }
 
@@ -620,8 +620,8 @@ namespace MP272_Mouse_Application_Program
             }
             else
             {
-                string lastver = FileVersionInfo.GetVersionInfo(Application.StartupPath + "\\" + Define.MouseName + @"\Firmware\" + Define.MouseName + " Firmware Update.exe").FileVersion.ToString();
-                string nowver = FileVersionInfo.GetVersionInfo(Define.FWFolder + "\\" + Define.MouseName + " Firmware Update.exe").FileVersion.ToString();
+                string lastver = FileVersionInfo.GetVersionInfo(Application.StartupPath + "\\" + Define.MouseName + @"\Firmware\" + Define.MouseName + " Firmware Update.exe").FileVersion;
+                string nowver = FileVersionInfo.GetVersionInfo(Define.FWFolder + "\\" + Define.MouseName + " Firmware Update.exe").FileVersion;
                 if (new Version(lastver) > new Version(nowver))
                 {
                     File.Copy(Application.StartupPath + "\\" + Define.MouseName + @"\Firmware\" + Define.MouseName + " Firmware Update.exe", Define.FWFolder + "\\" + Define.MouseName + " Firmware Update.exe", true);
@@ -639,8 +639,8 @@ namespace MP272_Mouse_Application_Program
             }
             else
             {
-                string lastver = FileVersionInfo.GetVersionInfo(Application.StartupPath + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll").FileVersion.ToString();
-                string nowver = FileVersionInfo.GetVersionInfo(RAWFolder + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll").FileVersion.ToString();
+                string lastver = FileVersionInfo.GetVersionInfo(Application.StartupPath + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll").FileVersion;
+                string nowver = FileVersionInfo.GetVersionInfo(RAWFolder + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll").FileVersion;
                 if (new Version(lastver) > new Version(nowver))
                 {
                     File.Copy(Application.StartupPath + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll", RAWFolder + "\\" + Define.MouseName + "\\" + Define.MouseName + ".dll", true);
@@ -663,10 +663,10 @@ namespace MP272_Mouse_Application_Program
                 openpop();
                 try
                 {
-                    Process exep = new Process();
-                    exep.StartInfo.FileName = Define.uptoolpath;
-                    exep.Start();
-                    exep.WaitForExit();
+                    Process Updater = new Process();
+                    Updater.StartInfo.FileName = Define.uptoolpath;
+                    Updater.Start();
+                    Updater.WaitForExit();
                 }
                 catch (System.ComponentModel.Win32Exception)
                 { }
@@ -677,7 +677,7 @@ namespace MP272_Mouse_Application_Program
             }
 
             // Up to five rounds of a query command, a 100 ms wait and a 9-byte read of report 12,
-            // stopping early once byte 0 is 176 and byte 3 equals the target from LanguageText[0].
+            // stopping early once byte 0 is 176 and byte 3 equals the target from FWTargetText[0].
             // Example: target "7" and replies carrying 5 use all five rounds.
             int count = 0;
             byte[] FWVer;
@@ -690,23 +690,23 @@ namespace MP272_Mouse_Application_Program
                 MainPage.Functions.DelayTime(100);
                 FWVer = MainPage.Functions.GetFeature(12, Define.MouseDevice, 9);
             }
-            while (count != 5 && (FWVer[0] != 176 || FWVer[3] != Convert.ToByte(LanguageText[0])));
+            while (count != 5 && (FWVer[0] != 176 || FWVer[3] != Convert.ToByte(FWTargetText[0])));
             if (FWVer[0] == 176)
             {
                 // Byte 3 becomes a two-digit minor number: 5 gives "1.05", 12 gives "1.12". A
                 // value below the target, such as 5 against 7, shows the notice and runs the
                 // updater.
                 Define.FWVersion = "1." + string.Format("{0:00}", FWVer[3]);
-                if (FWVer[3] < Convert.ToInt32(LanguageText[0]))
+                if (FWVer[3] < Convert.ToInt32(FWTargetText[0]))
                 {
                     MainPage.Language.MessageText = MainPage.Language.Text108;
                     openpop();
                     try
                     {
-                        Process exep = new Process();
-                        exep.StartInfo.FileName = Define.uptoolpath;
-                        exep.Start();
-                        exep.WaitForExit();
+                        Process Updater = new Process();
+                        Updater.StartInfo.FileName = Define.uptoolpath;
+                        Updater.Start();
+                        Updater.WaitForExit();
                     }
                     catch (System.ComponentModel.Win32Exception)
                     { }
@@ -726,10 +726,10 @@ namespace MP272_Mouse_Application_Program
                     // Win32Exception covers an updater that cannot be launched and
                     // InvalidOperationException an empty FileName; in both cases the method still
                     // returns true.
-                    Process exep = new Process();
-                    exep.StartInfo.FileName = Define.uptoolpath;
-                    exep.Start();
-                    exep.WaitForExit();
+                    Process Updater = new Process();
+                    Updater.StartInfo.FileName = Define.uptoolpath;
+                    Updater.Start();
+                    Updater.WaitForExit();
                 }
                 catch (System.ComponentModel.Win32Exception)
                 { }
@@ -758,14 +758,14 @@ namespace MP272_Mouse_Application_Program
             if (DeviceSelect != Num)
             {
                 upicon.Visibility = Visibility.Collapsed;
-                // Both Define fields get the same device string from Device[6]; NowDeivce keeps it
+                // Both Define fields get the same device string from Device[6]; NowDevice keeps it
                 // so a later listing can notice a different mouse in this slot.
                 Define.HIDDevice = Device[6][Num - 1].ToString(); //TAB用於HID Device
                 Define.MouseDevice = Device[6][Num - 1].ToString(); //鼠標用於HID Device   
                 // Shows the Wait cursor during the slow work; ShowDevice's empty case and the
                 // hover handlers set it back.
                 System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
-                NowDeivce = Device[6][Num - 1].ToString();
+                NowDevice = Device[6][Num - 1].ToString();
                 // Device[4] selects the model; each case sets names, resource image and bootver,
                 // prepares files and checks firmware. A value matching neither case leaves the
                 // model fields in Define as they were and goes straight to the web check and
@@ -789,7 +789,7 @@ namespace MP272_Mouse_Application_Program
                         CheckFile();
                         // Read after CheckFile so the target version comes from the newest text
                         // file.
-                        LanguageText = File.ReadAllLines(Define.FWFolder + Define.MouseName + ".txt");
+                        FWTargetText = File.ReadAllLines(Define.FWFolder + Define.MouseName + ".txt");
                         // False means the first command to the mouse failed; the hook and listing
                         // timer are restored and the tab stays unselected.
                         if (!upFW(Num, bootver))
@@ -818,7 +818,7 @@ namespace MP272_Mouse_Application_Program
                         Define.FWFolder = RAWFolder + Define.MouseName + "\\Firmware\\";
                         Directory.CreateDirectory(Define.FWFolder);
                         CheckFile();
-                        LanguageText = File.ReadAllLines(Define.FWFolder + Define.MouseName + ".txt");
+                        FWTargetText = File.ReadAllLines(Define.FWFolder + Define.MouseName + ".txt");
                         if (!upFW(Num, bootver))
                         {
                             System.Windows.Interop.HwndSource.FromHwnd(ThisWindow).AddHook(new System.Windows.Interop.HwndSourceHook(WndProc));
@@ -876,7 +876,7 @@ namespace MP272_Mouse_Application_Program
 
                     // The plugin's file version is stored first; a missing dll throws
                     // FileNotFoundException here and falls into the catch.
-                    Define.ChildAPVer = FileVersionInfo.GetVersionInfo(Define.Dllpath).FileVersion.ToString();
+                    Define.ChildAPVer = FileVersionInfo.GetVersionInfo(Define.Dllpath).FileVersion;
                     assembly = Assembly.LoadFrom(Define.Dllpath);
                     // The same fixed AK47 type name is used for every model; only the dll path
                     // differs.
@@ -899,7 +899,7 @@ namespace MP272_Mouse_Application_Program
                 {
                     System.Windows.Interop.HwndSource.FromHwnd(ThisWindow).AddHook(new System.Windows.Interop.HwndSourceHook(WndProc));
                     DeviceSelect = 0;
-                    NowDeivce = "";
+                    NowDevice = "";
                     Device = null;
                     StartListDevice.Stop();
                     StartListDevice.Start(); 
@@ -922,7 +922,7 @@ namespace MP272_Mouse_Application_Program
         /// Device string of the mouse last opened by OpenDevice; StartListDevice_Tick compares it
         /// with the listing to notice that the selected slot now holds another mouse.
         /// </summary>
-        private string NowDeivce = "";
+        private string NowDevice = "";
 
         /// <summary>
         /// Window message hook. 0x3 is WM_MOVE, whose lParam packs y in the high 16 bits and x in
@@ -1220,7 +1220,7 @@ namespace MP272_Mouse_Application_Program
                     }
                     else
                     {
-                        if (NowDeivce != Device[6][DeviceSelect - 1].ToString())
+                        if (NowDevice != Device[6][DeviceSelect - 1].ToString())
                         {
                             ShowDevice();
                         }

@@ -1365,7 +1365,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' + "1033");
 
-                            LanID = Convert.ToInt32("1033");    
+                            LanID = 1033;    
                         }
                         break;
 
@@ -1373,7 +1373,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' + "1028");
 
-                            LanID = Convert.ToInt32("1028");  
+                            LanID = 1028;  
                         }
                         break;
 
@@ -1381,7 +1381,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' + "2052");
 
-                            LanID = Convert.ToInt32("2052");
+                            LanID = 2052;
 
                         }
                         break;
@@ -1390,7 +1390,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' + "1036");
 
-                            LanID = Convert.ToInt32("1036");
+                            LanID = 1036;
 
                         }
                         break;
@@ -1399,7 +1399,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' + "1041");
 
-                            LanID = Convert.ToInt32("1041");
+                            LanID = 1041;
 
                         }
                         break;
@@ -1408,7 +1408,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' + "1031");
 
-                            LanID = Convert.ToInt32("1031");
+                            LanID = 1031;
 
                         }
                         break;
@@ -1417,7 +1417,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' + "1040");
 
-                            LanID = Convert.ToInt32("1040");
+                            LanID = 1040;
 
                         }
                         break;
@@ -1426,7 +1426,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' +"1042");
 
-                            LanID = Convert.ToInt32("1042"); 
+                            LanID = 1042; 
                         }
                         break;
 
@@ -1434,7 +1434,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' + "1046");
 
-                            LanID = Convert.ToInt32("1046"); 
+                            LanID = 1046; 
                         }
                         break;
 
@@ -1442,7 +1442,7 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' +"1049");
 
-                            LanID = Convert.ToInt32("1049"); 
+                            LanID = 1049; 
                         }
                         break;
 
@@ -1450,13 +1450,13 @@ namespace MP272_Mouse_Application_Program.AK47
                         {
                             Regkey.SetValue("Language", '"' + "3082");
 
-                            LanID = Convert.ToInt32("3082"); 
+                            LanID = 3082; 
                         }
                         break;
                     case 11:
                         {
                             Regkey.SetValue("Language", '"' + "1055");
-                            LanID = Convert.ToInt32("1055"); 
+                            LanID = 1055; 
                         }
                         break;
                 }

@@ -92,7 +92,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
         /// Rotation angle in degrees, raised by one on every tick; after 90 ticks the label has
         /// turned a quarter turn.
         /// </summary>
-        int angel;
+        int angle;
         /// <summary>
         /// Created in MessageL_Loaded and written by every tick that reads data from the response.
         /// </summary>
@@ -106,10 +106,10 @@ namespace MP272_Mouse_Application_Program.共用視窗
             if (rotateTransform.Angle == 360)
             {
                 rotateTransform.Angle = 0;
-                angel = 0;
+                angle = 0;
             }
-            angel++;
-            rotateTransform.Angle = angel;
+            angle++;
+            rotateTransform.Angle = angle;
             this.MessageL.RenderTransform = rotateTransform;
             // Only the spinner changes until checkweb is set. checkweb and checkfail are cleared
             // in MessageL_Loaded before CheckWeb starts, and this tick only reads them and

@@ -16,7 +16,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
     /// </summary>
     public partial class appmessage : Window
     {
-        private Window M;
+        private Window MainWin;
         public appmessage()
         {
             InitializeComponent();
@@ -39,7 +39,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
         {
             if (Msg == 65529)
             {
-                IntPtr hwndMW = new WindowInteropHelper(M).Handle;
+                IntPtr hwndMW = new WindowInteropHelper(MainWin).Handle;
                 // The relay passes 1 as wParam, where the second copy sent 0. handled stays false,
                 // so the message still goes on to default processing.
                 MainPage.NativeMethods.SendMessage(hwndMW, 65529, 1, IntPtr.Zero);
@@ -57,8 +57,8 @@ namespace MP272_Mouse_Application_Program.共用視窗
             HwndSource source = HwndSource.FromHwnd(hwnd);
             source.AddHook(new HwndSourceHook(WndProc));
 
-            M = new MainWindow();
-            M.Show();
+            MainWin = new MainWindow();
+            MainWin.Show();
         }
 
         private void Window_Closing(object sender, CancelEventArgs e)
