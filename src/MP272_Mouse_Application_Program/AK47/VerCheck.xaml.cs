@@ -405,7 +405,7 @@ namespace MP272_Mouse_Application_Program.AK47
             {
                 System.Diagnostics.Process.Start("http://www.vendor.example/");
             }
-            catch (System.ComponentModel.Win32Exception ex1)
+            catch (System.ComponentModel.Win32Exception)
             {
 
             }
@@ -420,7 +420,7 @@ namespace MP272_Mouse_Application_Program.AK47
             {
                 System.Diagnostics.Process.Start("https://www.facebook.com/VendorPage?ref=ts");
             }
-            catch (System.ComponentModel.Win32Exception ex1)
+            catch (System.ComponentModel.Win32Exception)
             {
 
             }
@@ -458,7 +458,7 @@ namespace MP272_Mouse_Application_Program.AK47
                     openpop();
                 }
             }
-            catch (System.ComponentModel.Win32Exception ex1)
+            catch (System.ComponentModel.Win32Exception)
             {
                 MainPage.Language.MessageText = MainPage.Language.Text075;
                 openpop();
@@ -598,19 +598,19 @@ namespace MP272_Mouse_Application_Program.AK47
                     StartUp.IsChecked = true;
 
             }
-            catch (System.Security.SecurityException ex)
+            catch (System.Security.SecurityException)
             {
 
             }
-            catch (System.ArgumentNullException ex)
+            catch (System.ArgumentNullException)
             {
 
             }
-            catch (System.ObjectDisposedException ex)
+            catch (System.ObjectDisposedException)
             {
 
             }
-            catch (System.IO.IOException ex)
+            catch (System.IO.IOException)
             {
 
             }
@@ -1137,19 +1137,19 @@ namespace MP272_Mouse_Application_Program.AK47
                 NLan = Convert.ToInt32(Regkey.GetValue("Language").ToString().Replace('"', ' '));
                 MainPage.Define.Lanchange = false;
             }
-            catch (System.Security.SecurityException ex)
+            catch (System.Security.SecurityException)
             {
 
             }
-            catch (System.ArgumentNullException ex)
+            catch (System.ArgumentNullException)
             {
 
             }
-            catch (System.ObjectDisposedException ex)
+            catch (System.ObjectDisposedException)
             {
 
             }
-            catch (System.IO.IOException ex)
+            catch (System.IO.IOException)
             {
 
             }
@@ -1200,19 +1200,19 @@ namespace MP272_Mouse_Application_Program.AK47
                     System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName + '"' + " -s");
 
             }
-            catch (System.Security.SecurityException ex)
+            catch (System.Security.SecurityException)
             {
 
             }
-            catch (System.ArgumentNullException ex)
+            catch (System.ArgumentNullException)
             {
 
             }
-            catch (System.ObjectDisposedException ex)
+            catch (System.ObjectDisposedException)
             {
 
             }
-            catch (System.IO.IOException ex)
+            catch (System.IO.IOException)
             {
 
             }
@@ -1239,19 +1239,19 @@ namespace MP272_Mouse_Application_Program.AK47
 
                 Regkey.DeleteValue("BRIVERIA CysaTo");
             }
-            catch (System.Security.SecurityException ex)
+            catch (System.Security.SecurityException)
             {
 
             }
-            catch (System.ArgumentNullException ex)
+            catch (System.ArgumentNullException)
             {
 
             }
-            catch (System.ObjectDisposedException ex)
+            catch (System.ObjectDisposedException)
             {
 
             }
-            catch (System.IO.IOException ex)
+            catch (System.IO.IOException)
             {
 
             }
@@ -1468,19 +1468,19 @@ namespace MP272_Mouse_Application_Program.AK47
                 PathUIString();
 
             }
-            catch (System.Security.SecurityException ex)
+            catch (System.Security.SecurityException)
             {
 
             }
-            catch (System.ArgumentNullException ex)
+            catch (System.ArgumentNullException)
             {
 
             }
-            catch (System.ObjectDisposedException ex)
+            catch (System.ObjectDisposedException)
             {
 
             }
-            catch (System.IO.IOException ex)
+            catch (System.IO.IOException)
             {
 
             }

@@ -20,7 +20,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
     {
         int num = 0;
         int downloadcount = 0;
-        private delegate void TheadSaveDialog(System.Windows.Controls.Label ctl);
+        private delegate void ThreadSaveDialog(System.Windows.Controls.Label ctl);
         FileStream fs;
         Thread weblink;
         Thread downUI;
@@ -52,7 +52,6 @@ namespace MP272_Mouse_Application_Program.共用視窗
 
         private void SaveDialog(System.Windows.Controls.Label ctl)
         {
-            TheadSaveDialog update = new TheadSaveDialog(SaveDialog);
             ctl.Width = Filesize / 100 * 1024000 * 246;
         }
         private void ProgressUpdate( )
@@ -80,7 +79,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                     }
                     checkweb = true;
                 }
-                catch (SystemException e)
+                catch (SystemException)
                 {
                     checkweb = true;
                     checkfail = true;
@@ -110,7 +109,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                     }
                     checkweb = true;
                 }
-                catch (SystemException e)
+                catch (SystemException)
                 {
                     checkweb = true;
                     checkfail = true;
@@ -144,12 +143,12 @@ namespace MP272_Mouse_Application_Program.共用視窗
                         fs = null;
                         fs = new FileStream(MainPage.Define.APFILEPATH + "FW.zip", FileMode.Create, FileAccess.Write);
                     }
-                    catch (SystemException e)
+                    catch (SystemException)
                     {
                         checkfail = true;
                     }
                 }
-                catch (SystemException e)
+                catch (SystemException)
                 {
                     checkweb = true;
                     checkfail = true;
@@ -171,7 +170,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                     {
                         reallyReadByte = responseStream.Read(bArr, 0, bArr.Length);
                     }
-                    catch (SystemException exp)
+                    catch (SystemException)
                     {
                         MainPage.NativeMethods.SetForegroundWindow(new System.Windows.Interop.WindowInteropHelper(this).Handle);
                         MainPage.Define.DownloadFail = true;
@@ -213,7 +212,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
                             return 0;
                         }
                     }
-                    catch(ObjectDisposedException exp)
+                    catch (ObjectDisposedException)
                     {
                         
                         fs.Close();
