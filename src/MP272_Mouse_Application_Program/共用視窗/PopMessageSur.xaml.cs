@@ -118,7 +118,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
             m = ScaleForm.Scale();
             System.IntPtr windowHandle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
 
-            NativeMethods.SetWindowLong(windowHandle, -20, 0x80);
+            NativeMethods.SetWindowLong(windowHandle, NativeMethods.GWL_EXSTYLE, NativeMethods.WS_EX_TOOLWINDOW);
             TitleName.Content = MainPage.Language.MessagetitText;
             OK.Content = MainPage.Language.Text099;
             MainClose.Content = MainPage.Language.Text010;

@@ -219,7 +219,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
 
             this.m = MainPage.ScaleForm.Scale();
             IntPtr windowHandle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
-            MainPage.NativeMethods.SetWindowLong(windowHandle, -20, 128u);
+            MainPage.NativeMethods.SetWindowLong(windowHandle, MainPage.NativeMethods.GWL_EXSTYLE, MainPage.NativeMethods.WS_EX_TOOLWINDOW);
             MainPage.Functions.SetControl(this.Main.Children);
 
             this.TitleName.Content = MainPage.Language.Text088;

@@ -89,7 +89,7 @@ namespace MP272_Mouse_Application_Program.共用視窗
             // runs in Loaded rather than in the constructor.
             IntPtr windowHandle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
 
-            MainPage.NativeMethods.SetWindowLong(windowHandle, -20, 128u);
+            MainPage.NativeMethods.SetWindowLong(windowHandle, MainPage.NativeMethods.GWL_EXSTYLE, MainPage.NativeMethods.WS_EX_TOOLWINDOW);
             MainPage.Functions.SetControl(this.Main.Children);
 
             // The texts are assigned on load, so any content a caller sets before showing the
