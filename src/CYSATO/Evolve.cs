@@ -31,15 +31,15 @@ namespace CYSATO
 
         public bool CheckLiveUpdate(string strWebVersion)
         {
-            string[] tmepFirstFwVer = strWebVersion.Split(new Char[] { '.' });
-            string[] tmepSecondFwVer = m_strEvolveVersion.Split(new Char[] { '.' });
+            string[] tempWebVer = strWebVersion.Split(new Char[] { '.' });
+            string[] tempEvolveVer = m_strEvolveVersion.Split(new Char[] { '.' });
 
             // The first differing number decides, a missing one counting as 0: web "2.0.3"
             // against installed "1.9.4" gives 2 > 1, so true.
-            for (int i = 0; i < Math.Max(tmepFirstFwVer.Length, tmepSecondFwVer.Length); i++)
+            for (int i = 0; i < Math.Max(tempWebVer.Length, tempEvolveVer.Length); i++)
             {
-                int intWebVersion = i < tmepFirstFwVer.Length ? Convert.ToInt32(tmepFirstFwVer[i]) : 0;
-                int intEvolveVersion = i < tmepSecondFwVer.Length ? Convert.ToInt32(tmepSecondFwVer[i]) : 0;
+                int intWebVersion = i < tempWebVer.Length ? Convert.ToInt32(tempWebVer[i]) : 0;
+                int intEvolveVersion = i < tempEvolveVer.Length ? Convert.ToInt32(tempEvolveVer[i]) : 0;
                 if (intWebVersion != intEvolveVersion)
                     return intWebVersion > intEvolveVersion;
             }

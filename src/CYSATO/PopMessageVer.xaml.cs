@@ -25,7 +25,7 @@ namespace CYSATO
         DispatcherTimer StartListDevice = new DispatcherTimer();
         String UIVersion = "";
         Matrix m;
-        int angel;
+        int angle;
         FileStream fs;
 
         SolidColorBrush Color1 = new SolidColorBrush(Color.FromRgb(141, 141, 141));
@@ -236,10 +236,10 @@ namespace CYSATO
             if (rotateTransform1.Angle == 360)
             {
                 rotateTransform1.Angle = 0;
-                angel = 0;
+                angle = 0;
             }
-            angel += 1;
-            rotateTransform1.Angle = angel;
+            angle += 1;
+            rotateTransform1.Angle = angle;
 
             this.MessageL.RenderTransform = rotateTransform1;
             if (checkweb == true)

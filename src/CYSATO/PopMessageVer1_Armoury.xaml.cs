@@ -11,7 +11,7 @@ using Spatha;
 namespace CYSATO
 {
     /// <summary>
-    /// Interaction logic for popmessagever1.xaml
+    /// Interaction logic for PopMessageVer1_Armoury.xaml
     /// </summary>
     public partial class PopMessageVer1_Armoury : Window
     {

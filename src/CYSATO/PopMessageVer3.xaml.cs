@@ -40,7 +40,7 @@ namespace CYSATO
         {
             InitializeComponent();
         }
-        delegate void TheadSaveDialog(Label ctl);
+        delegate void ThreadSaveDialog(Label ctl);
         private void SaveDialog(Label ctl)
         {
             ctl.Width = Filesize / 100 * 1024000 * 246;

@@ -47,7 +47,7 @@ namespace CYSATO
         private bool checkweb = false;
         private bool checkfail = false;
         private long Filesize = 0;
-        delegate void TheadSaveDialog(Label ctl);
+        delegate void ThreadSaveDialog(Label ctl);
 
         public PopMessageVer3_Armoury()
         {
@@ -56,7 +56,7 @@ namespace CYSATO
 
         private void SaveDialog(Label ctl)
         {
-            TheadSaveDialog cl = new TheadSaveDialog(this.SaveDialog);
+            ThreadSaveDialog cl = new ThreadSaveDialog(this.SaveDialog);
 
             ctl.Width = Filesize / 100 * (1024 * 1000) * 246;
         }

@@ -14,7 +14,7 @@ namespace CYSATO
     /// </summary>
     public partial class PopMessageVer3_Claymore : Window
     {
-        private delegate void TheadSaveDialog(Label ctl);
+        private delegate void ThreadSaveDialog(Label ctl);
 
         private DispatcherTimer StartListDevice = new DispatcherTimer();
         private int num = 0, downloadcount = 0;
@@ -46,7 +46,7 @@ namespace CYSATO
 
         private void SaveDialog(Label ctl)
         {
-            PopMessageVer3_Claymore.TheadSaveDialog Dil = new PopMessageVer3_Claymore.TheadSaveDialog(this.SaveDialog);
+            PopMessageVer3_Claymore.ThreadSaveDialog Dil = new PopMessageVer3_Claymore.ThreadSaveDialog(this.SaveDialog);
             ctl.Width = (Filesize / 100) * 1024000 * 246;
         }
 

@@ -14,7 +14,7 @@ using System.Windows.Media;
 namespace CYSATO
 {
     /// <summary>
-    /// Interaction logic for PopMessageVer5.xaml
+    /// Interaction logic for PopMessageVer5_Claymore.xaml
     /// </summary>
     public partial class PopMessageVer5_Claymore : System.Windows.Window
     {

@@ -17,7 +17,7 @@ namespace CYSATO
         private DispatcherTimer StartListDevice = new DispatcherTimer();
         private Matrix m = new Matrix();
         private string UIVersion = "";
-        int angel;
+        int angle;
         FileStream fs;
         bool checkweb;
         bool checkfail;
@@ -598,11 +598,11 @@ namespace CYSATO
             if (r.Angle == 360)
             {
                 r.Angle = 0;
-                angel = 0;
+                angle = 0;
             }
 
-            angel++;
-            r.Angle = angel;
+            angle++;
+            r.Angle = angle;
             MessageL.RenderTransform = r;
            
            

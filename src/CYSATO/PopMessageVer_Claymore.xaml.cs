@@ -24,7 +24,7 @@ namespace CYSATO
         DispatcherTimer StartListDevice = new DispatcherTimer();
         string UIVersion = ""; 
         Matrix m;
-        int angel;     
+        int angle;     
 
         FileStream fs;        
         bool checkweb;
@@ -565,10 +565,10 @@ namespace CYSATO
             if (rotation.Angle == 360)
             {
                 rotation.Angle = 0;
-                angel = 0;
+                angle = 0;
             }
-            angel = angel + 1;
-            rotation.Angle = angel;
+            angle = angle + 1;
+            rotation.Angle = angle;
             MessageL.RenderTransform = rotation;
 
             if (checkweb == true)

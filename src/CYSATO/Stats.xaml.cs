@@ -378,7 +378,7 @@ namespace CYSATO
 						StatsDefine.iClaymoreKey_Shift = 0;
 						StatsDefine.iClaymoreKey_Ctrl = 0;
 						StatsDefine.iClaymoreKey_Space = 0;
-						StatsDefine.iClaymoreLey_KPM = 0;
+						StatsDefine.iClaymoreKey_KPM = 0;
 						StatsDefine.TbClaymoreKey_Q.Text = "0";
 						StatsDefine.TbClaymoreKey_W.Text = "0";
 						StatsDefine.TbClaymoreKey_E.Text = "0";
@@ -756,8 +756,8 @@ namespace CYSATO
 		            }
 		            EmptyStatsCounter();
 		            m_tStatsRecord.Start();
-                    DependencyObject objFcused = System.Windows.Input.FocusManager.GetFocusScope(BtnRecord);
-                    System.Windows.Input.FocusManager.SetFocusedElement(objFcused, null);
+                    DependencyObject objFocused = System.Windows.Input.FocusManager.GetFocusScope(BtnRecord);
+                    System.Windows.Input.FocusManager.SetFocusedElement(objFocused, null);
                     System.Windows.Input.Keyboard.ClearFocus();
                     return;
                 }
@@ -788,12 +788,12 @@ namespace CYSATO
                             StatsDefine.TbSpathaKey_APM.Text = StatsDefine.iSpathaKey_APM.ToString();
                             break;
                         case CLAYMORE_WIRED_PID:
-                            StatsDefine.iClaymoreLey_KPM = Convert.ToInt32((StatsDefine.iClaymoreKey_Q + StatsDefine.iClaymoreKey_W + StatsDefine.iClaymoreKey_E + StatsDefine.iClaymoreKey_R + StatsDefine.iClaymoreKey_A + StatsDefine.iClaymoreKey_S + StatsDefine.iClaymoreKey_D + StatsDefine.iClaymoreKey_F + StatsDefine.iClaymoreKey_Shift + StatsDefine.iClaymoreKey_Ctrl + StatsDefine.iClaymoreKey_Space) * m_dbStatsMinute);
-                            if (StatsDefine.iClaymoreLey_KPM >= MAX_LIMIT_10)
+                            StatsDefine.iClaymoreKey_KPM = Convert.ToInt32((StatsDefine.iClaymoreKey_Q + StatsDefine.iClaymoreKey_W + StatsDefine.iClaymoreKey_E + StatsDefine.iClaymoreKey_R + StatsDefine.iClaymoreKey_A + StatsDefine.iClaymoreKey_S + StatsDefine.iClaymoreKey_D + StatsDefine.iClaymoreKey_F + StatsDefine.iClaymoreKey_Shift + StatsDefine.iClaymoreKey_Ctrl + StatsDefine.iClaymoreKey_Space) * m_dbStatsMinute);
+                            if (StatsDefine.iClaymoreKey_KPM >= MAX_LIMIT_10)
                             {
-                                StatsDefine.iClaymoreLey_KPM = MAX_LIMIT_10;
+                                StatsDefine.iClaymoreKey_KPM = MAX_LIMIT_10;
                             }
-                            StatsDefine.TbClaymoreKey_KPM.Text = StatsDefine.iClaymoreLey_KPM.ToString();
+                            StatsDefine.TbClaymoreKey_KPM.Text = StatsDefine.iClaymoreKey_KPM.ToString();
                             break;
                         case PUGIO_WIRED_PID:
                             Pugio.Protocol.getInstance().SetKeyLog(1, false);
@@ -875,12 +875,12 @@ namespace CYSATO
                         StatsDefine.TbSpathaKey_APM.Text = StatsDefine.iSpathaKey_APM.ToString();
                         break;
                     case CLAYMORE_WIRED_PID:
-                        StatsDefine.iClaymoreLey_KPM = Convert.ToInt32((StatsDefine.iClaymoreKey_Q + StatsDefine.iClaymoreKey_W + StatsDefine.iClaymoreKey_E + StatsDefine.iClaymoreKey_R + StatsDefine.iClaymoreKey_A + StatsDefine.iClaymoreKey_S + StatsDefine.iClaymoreKey_D + StatsDefine.iClaymoreKey_F + StatsDefine.iClaymoreKey_Shift + StatsDefine.iClaymoreKey_Ctrl + StatsDefine.iClaymoreKey_Space) * m_dbStatsMinute);
-                        if (StatsDefine.iClaymoreLey_KPM >= MAX_LIMIT_10)
+                        StatsDefine.iClaymoreKey_KPM = Convert.ToInt32((StatsDefine.iClaymoreKey_Q + StatsDefine.iClaymoreKey_W + StatsDefine.iClaymoreKey_E + StatsDefine.iClaymoreKey_R + StatsDefine.iClaymoreKey_A + StatsDefine.iClaymoreKey_S + StatsDefine.iClaymoreKey_D + StatsDefine.iClaymoreKey_F + StatsDefine.iClaymoreKey_Shift + StatsDefine.iClaymoreKey_Ctrl + StatsDefine.iClaymoreKey_Space) * m_dbStatsMinute);
+                        if (StatsDefine.iClaymoreKey_KPM >= MAX_LIMIT_10)
                         {
-                            StatsDefine.iClaymoreLey_KPM = MAX_LIMIT_10;
+                            StatsDefine.iClaymoreKey_KPM = MAX_LIMIT_10;
                         }
-                        StatsDefine.TbClaymoreKey_KPM.Text = StatsDefine.iClaymoreLey_KPM.ToString();
+                        StatsDefine.TbClaymoreKey_KPM.Text = StatsDefine.iClaymoreKey_KPM.ToString();
                         break;
                     case PUGIO_WIRED_PID:
                         Pugio.Protocol.getInstance().SetKeyLog(1, false);

@@ -17,7 +17,7 @@ namespace CYSATO
         public static int iClaymoreKey_Shift = 0;
         public static int iClaymoreKey_Ctrl = 0;
         public static int iClaymoreKey_Space = 0;
-        public static long iClaymoreLey_KPM = 0;
+        public static long iClaymoreKey_KPM = 0;
 
         public static TextBlock TbClaymoreKey_Q = new TextBlock();
         public static TextBlock TbClaymoreKey_W = new TextBlock();

@@ -16,7 +16,7 @@ using System.Windows.Media;
 namespace MP272_Mouse_Application_Program.共用視窗
 {
     /// <summary>
-    /// popmessage2.xaml 的互動邏輯
+    /// PopMessage2.xaml 的互動邏輯
     /// </summary>
     public partial class PopMessage2 : Window
     {
