@@ -41,7 +41,7 @@ namespace CYSATO
             // Left 50 put it at 261 and 767.
             Top = Y + 161;
             Left = X + 717;
-            //REpeat
+            //Repeat
             withtime1.IsChecked = true;
             //Circle
             LO.IsChecked = true;

@@ -26,9 +26,9 @@ namespace CYSATO
             InitializeComponent();
         }
 
-        public void setColorName(string iColorName)
+        public void setColorName(string strColorName)
         {
-            TbColorName.Text = iColorName;
+            TbColorName.Text = strColorName;
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace CYSATO
         {
             if (iValue <= MIN)
             {
-                TbColor.Text = 0.ToString();
+                TbColor.Text = MIN.ToString();
             }
             else if (iValue >= MAX)
             {
@@ -73,7 +73,7 @@ namespace CYSATO
             
             // After setValue the text is already between 0 and 255, so these branches only re-read
             // it and return the matching bound or value.
-            if (Convert.ToInt32(TbColor.Text) <= 0)
+            if (Convert.ToInt32(TbColor.Text) <= MIN)
             {
                 TbColor.ScrollToEnd();
                 setValue(MIN);
@@ -112,7 +112,7 @@ namespace CYSATO
             }
             else
             {
-                if (Convert.ToInt32(TbColor.Text) <= 0)
+                if (Convert.ToInt32(TbColor.Text) <= MIN)
                 {
                     return;
                 }
@@ -139,9 +139,9 @@ namespace CYSATO
             {
                 TbColor.Text = (Convert.ToInt32(TbColor.Text) - 1).ToString();
             }
-            if (Convert.ToInt32(TbColor.Text) <= 0)
+            if (Convert.ToInt32(TbColor.Text) <= MIN)
             {
-                TbColor.Text = 0.ToString();
+                TbColor.Text = MIN.ToString();
             }
             if (Convert.ToInt32(TbColor.Text) >= MAX)
             {

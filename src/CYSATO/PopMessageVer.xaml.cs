@@ -97,9 +97,9 @@ namespace CYSATO
                             if (XR.LocalName == "item" && XR.NodeType == XmlNodeType.Element && XR["name"].Contains("ELVAVEL Armoury Driver"))
                             {
                                 MainPage.Define.HTTPDriverItemName = XR["name"];
-                                zzz = XR["name"].IndexOf("for");
-                                zz = XR["name"].Remove(zzz).Replace("ELVAVEL Armoury Driver", "").Trim();
-                                if (Convert.ToSingle(zz) > Convert.ToSingle(UIVersion))
+                                ForIndex = XR["name"].IndexOf("for");
+                                ItemVersion = XR["name"].Remove(ForIndex).Replace("ELVAVEL Armoury Driver", "").Trim();
+                                if (Convert.ToSingle(ItemVersion) > Convert.ToSingle(UIVersion))
                                 {
                                     while (XR.Read())
                                     {
@@ -178,8 +178,8 @@ namespace CYSATO
         Thread weblink;
 
         static XmlTextReader XR;
-        static String zz;
-        static int zzz;
+        static String ItemVersion;
+        static int ForIndex;
 
         void CheckWeb()
         {

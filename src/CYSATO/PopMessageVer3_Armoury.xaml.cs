@@ -71,10 +71,10 @@ namespace CYSATO
             {
                 try
                 {
-                    string www;
+                    string url;
 
-                    www = "http://liveupdate01.briveria.com/" + MainPage.Define.HTTPAPFILEPATH;
-                    httpRequest = (HttpWebRequest)WebRequest.Create(www);
+                    url = "http://liveupdate01.briveria.com/" + MainPage.Define.HTTPAPFILEPATH;
+                    httpRequest = (HttpWebRequest)WebRequest.Create(url);
                     httpRequest.Timeout = 20000;
                     httpResponse = (HttpWebResponse)httpRequest.GetResponse();
                     if (httpResponse == null)
@@ -104,9 +104,9 @@ namespace CYSATO
             {
                 try
                 {
-                    string www;
-                    www = "http://liveupdate01.briveria.com/" + MainPage.Define.HTTPFWFILEPATH;
-                    httpRequest = (HttpWebRequest)WebRequest.Create(www);
+                    string url;
+                    url = "http://liveupdate01.briveria.com/" + MainPage.Define.HTTPFWFILEPATH;
+                    httpRequest = (HttpWebRequest)WebRequest.Create(url);
                     httpRequest.Timeout = 20000;
                     httpResponse = (HttpWebResponse)httpRequest.GetResponse();
                     if (httpResponse == null)

@@ -500,19 +500,19 @@ namespace CYSATO
                 XR.Close();
 
 
-                string[] buff1 = MainPage.Define.HTTPAPVersion.Split('.');
-                string[] buff2 = MainPage.Define.UIVersion.Split('.');
-                int firm2 = 0;
-                int firm4 = 0;
+                string[] ServerVersion = MainPage.Define.HTTPAPVersion.Split('.');
+                string[] LocalVersion = MainPage.Define.UIVersion.Split('.');
+                int CalServerVer = 0;
+                int CalLocalVer = 0;
                 // The first differing part decides, a missing part counting as 0.
-                for (int i = 0; firm2 == firm4 && i < Math.Max(buff1.Length, buff2.Length); i++)
+                for (int i = 0; CalServerVer == CalLocalVer && i < Math.Max(ServerVersion.Length, LocalVersion.Length); i++)
                 {
-                    firm2 = i < buff1.Length ? Convert.ToInt32(buff1[i]) : 0;
-                    firm4 = i < buff2.Length ? Convert.ToInt32(buff2[i]) : 0;
+                    CalServerVer = i < ServerVersion.Length ? Convert.ToInt32(ServerVersion[i]) : 0;
+                    CalLocalVer = i < LocalVersion.Length ? Convert.ToInt32(LocalVersion[i]) : 0;
                 }
 
                
-                if (firm2 > firm4)
+                if (CalServerVer > CalLocalVer)
                 {
                     MainPage.Define.HTTPAPUpdate = true;
                     

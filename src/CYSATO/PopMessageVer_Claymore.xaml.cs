@@ -34,8 +34,8 @@ namespace CYSATO
         HttpWebResponse httpResponse;
         Thread weblink;
         private static XmlTextReader XR;
-        private static String zz;
-        private static int zzz;
+        private static String ItemVersion;
+        private static int ForIndex;
 
         //色調
         SolidColorBrush Color1 = new SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)(141), (byte)(141), (byte)(141)));
@@ -385,16 +385,16 @@ namespace CYSATO
                                 
                 XR.Close();
                 fs.Close();
-                String[] UIVersion = MainPage.Define.HTTPAPVersion.Split('.');
-                String[] VersionNow = MainPage.Define.UIVersion.Split('.');
+                String[] ServerVersion = MainPage.Define.HTTPAPVersion.Split('.');
+                String[] LocalVersion = MainPage.Define.UIVersion.Split('.');
                 int CalServerVer = 0;
                 int CalLocalVer = 0;
                 // The first differing part decides, a missing part counting as 0: server 1.2.10
                 // against local 1.3.0 stops at 2 against 3.
-                for (int i = 0; CalServerVer == CalLocalVer && i < Math.Max(UIVersion.Length, VersionNow.Length); i++)
+                for (int i = 0; CalServerVer == CalLocalVer && i < Math.Max(ServerVersion.Length, LocalVersion.Length); i++)
                 {
-                    CalServerVer = i < UIVersion.Length ? Convert.ToInt32(UIVersion[i]) : 0;
-                    CalLocalVer = i < VersionNow.Length ? Convert.ToInt32(VersionNow[i]) : 0;
+                    CalServerVer = i < ServerVersion.Length ? Convert.ToInt32(ServerVersion[i]) : 0;
+                    CalLocalVer = i < LocalVersion.Length ? Convert.ToInt32(LocalVersion[i]) : 0;
                 }
 
                 if (CalServerVer > CalLocalVer)
@@ -441,9 +441,9 @@ namespace CYSATO
                         if (XR.LocalName == "item" && XR.NodeType == XmlNodeType.Element && XR["name"].Contains("ELVAVEL Armoury Driver"))
                         {
                             MainPage.Define.HTTPDriverItemName = XR["name"];
-                            zzz = XR["name"].IndexOf("for");
-                            zz = XR["name"].Remove(zzz).Replace("ELVAVEL Armoury Driver", "").Trim();
-                            if (Convert.ToSingle(zz) > Convert.ToSingle(UIVersion))
+                            ForIndex = XR["name"].IndexOf("for");
+                            ItemVersion = XR["name"].Remove(ForIndex).Replace("ELVAVEL Armoury Driver", "").Trim();
+                            if (Convert.ToSingle(ItemVersion) > Convert.ToSingle(UIVersion))
                             {
                                 while (XR.Read())
                                 {

@@ -187,7 +187,7 @@ namespace CYSATO
             }
             catch (Exception e)
             {
-                OutputDebugString("[MutiallyExclusiveAURA] Exception: " + e.Message.ToString());
+                OutputDebugString("[MutiallyExclusiveAURA] Exception: " + e.Message);
 
                 return false;
             }
@@ -210,12 +210,12 @@ namespace CYSATO
                 switch (mytype)
                 {
                   
-                    case 0x8002:
+                    case SendDataToAgent.SET_SPATHA_EFFECT_RESPONSE:
                         // GetSpathaHandle runs before EnterSYNCMode on the same shared instance.
                         Sync_Spatha.getInstance().GetSpathaHandle();
                         Sync_Spatha.getInstance().EnterSYNCMode();
                         break;
-                    case 0x9001:
+                    case SendDataToAgent.SHOW_NORMAL:
                         // Puts the window back in the taskbar and shows it before restoring its
                         // state, then starts StartListDevice.
                         MainWindow.getInstance().ShowInTaskbar = true;

@@ -172,15 +172,15 @@ namespace CYSATO
 
                     if (iEffectIndex == 1)//Static
                     {
-                        SendDataToAgent.getInstance().SendCopyDataToSpathaAgent(32769, "00000001;" + m_iColorR.ToString() + ";" + m_iColorG.ToString() + ";" + m_iColorB.ToString() + ";");
+                        SendDataToAgent.getInstance().SendCopyDataToSpathaAgent(SendDataToAgent.SET_SPATHA_EFFECT, "00000001;" + m_iColorR.ToString() + ";" + m_iColorG.ToString() + ";" + m_iColorB.ToString() + ";");
                     }
                     else if (iEffectIndex == 2)//Breathing
                     {
-                        SendDataToAgent.getInstance().SendCopyDataToSpathaAgent(32769, "00001010;" + m_iColorR.ToString() + ";" + m_iColorG.ToString() + ";" + m_iColorB.ToString() + ";");
+                        SendDataToAgent.getInstance().SendCopyDataToSpathaAgent(SendDataToAgent.SET_SPATHA_EFFECT, "00001010;" + m_iColorR.ToString() + ";" + m_iColorG.ToString() + ";" + m_iColorB.ToString() + ";");
                     }
                     else if (iEffectIndex == 3)//ColorCycle
                     {
-                        SendDataToAgent.getInstance().SendCopyDataToSpathaAgent(32769, "00001110;" + m_iColorR.ToString() + ";" + m_iColorG.ToString() + ";" + m_iColorB.ToString() + ";");
+                        SendDataToAgent.getInstance().SendCopyDataToSpathaAgent(SendDataToAgent.SET_SPATHA_EFFECT, "00001110;" + m_iColorR.ToString() + ";" + m_iColorG.ToString() + ";" + m_iColorB.ToString() + ";");
                     }
                     nTempSyncDevices++;
                 }
