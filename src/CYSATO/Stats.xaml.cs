@@ -38,7 +38,7 @@ namespace CYSATO
 		private const long MAX_LIMIT_10 = 9999999999;
 
 		private const int SPATHA_USB_PID = 6172;
-		private const int SPATHA_WIRED_PID = 6180;
+		private const int SPATHA_WIRELESS_PID = 6180;
 		private const int CLAYMORE_WIRED_PID = 6221;
 		private const int PUGIO_WIRED_PID = 6214;
 		private const int GLADIUSII_USB_PID = 6213;
@@ -120,7 +120,7 @@ namespace CYSATO
 				switch (Convert.ToInt32(MainWindow.getInstance().Device[4][num]))
 				{
 					case SPATHA_USB_PID:
-					case SPATHA_WIRED_PID:
+					case SPATHA_WIRELESS_PID:
 						if (m_lvItemSpatha != null)
 						{
 							StatsDefine.TbTitle_SpathaKey_LeftClick.Text = MultiLang.getInstance().getLanguageString(m_iLanguage, "Left Click");
@@ -218,7 +218,7 @@ namespace CYSATO
 				switch (Convert.ToInt32(MainWindow.getInstance().Device[4][num]))
 				{
 					case SPATHA_USB_PID:
-					case SPATHA_WIRED_PID:
+					case SPATHA_WIRELESS_PID:
 						if (m_lvItemSpatha == null)
 						{
 							m_lvItemSpatha = new ListViewItem();
@@ -353,7 +353,7 @@ namespace CYSATO
 				switch (Convert.ToInt32(MainWindow.getInstance().Device[4][num]))
 				{
 					case SPATHA_USB_PID:
-					case SPATHA_WIRED_PID:
+					case SPATHA_WIRELESS_PID:
                         SPATHAGetKData(MainWindow.getInstance().Device[0][num].ToString());
 						StatsDefine.iSpathaKey_LeftClick = 0;
 						StatsDefine.iSpathaKey_RightClick = 0;
@@ -463,7 +463,7 @@ namespace CYSATO
 				switch (Convert.ToInt32(MainWindow.getInstance().Device[4][num]))
 				{
 					case SPATHA_USB_PID:
-					case SPATHA_WIRED_PID:
+					case SPATHA_WIRELESS_PID:
 						IntPtr hData = SPATHAGetKData(MainWindow.getInstance().Device[0][num].ToString());
 						int[] iData = new int[11];
 						Marshal.Copy(hData, iData, 0, 11);
@@ -734,7 +734,7 @@ namespace CYSATO
 						    case CLAYMORE_WIRED_PID:
 							    continue;
 						    case SPATHA_USB_PID:
-						    case SPATHA_WIRED_PID:
+						    case SPATHA_WIRELESS_PID:
 							    SPATHAEnterKDataMode(MainWindow.getInstance().Device[0][num].ToString());
 							    continue;
 						    case PUGIO_WIRED_PID:
@@ -778,7 +778,7 @@ namespace CYSATO
                     switch (Convert.ToInt32(MainWindow.getInstance().Device[4][num]))
                     {
                         case SPATHA_USB_PID:
-                        case SPATHA_WIRED_PID:
+                        case SPATHA_WIRELESS_PID:
                             SPATHALeaveKDataMode(MainWindow.getInstance().Device[0][num].ToString());
                             StatsDefine.iSpathaKey_APM = Convert.ToInt32((StatsDefine.iSpathaKey_LeftClick + StatsDefine.iSpathaKey_RightClick) * m_dbStatsMinute);
                             if (StatsDefine.iSpathaKey_APM >= MAX_LIMIT_10)
@@ -865,7 +865,7 @@ namespace CYSATO
                 switch (Convert.ToInt32(MainWindow.getInstance().Device[4][num]))
                 {
                     case SPATHA_USB_PID:
-                    case SPATHA_WIRED_PID:
+                    case SPATHA_WIRELESS_PID:
                         SPATHALeaveKDataMode(MainWindow.getInstance().Device[0][num].ToString());
                         StatsDefine.iSpathaKey_APM = Convert.ToInt32((StatsDefine.iSpathaKey_LeftClick + StatsDefine.iSpathaKey_RightClick) * m_dbStatsMinute);
                         if (StatsDefine.iSpathaKey_APM >= MAX_LIMIT_10)
