@@ -26,7 +26,7 @@ namespace MainPage
         private static int NoneRAMHiByte = -1;
         private static int NoneRAMLowByte = -1;
         private static bool result;
-        internal static string[] str;
+        internal static string[] FeatureNames;
         internal static string[] FeatureArr;
         internal static int eepromlength;
         internal static string FlashCommand;
@@ -57,10 +57,10 @@ namespace MainPage
             #region 烈焰
             if (Version >= 10496 && Version <= 10649)
             {
-                string[] str = { "重新啟動滑鼠", "載入新設定值", "停止執行Script", "進入功能測試模式", 
+                string[] FeatureNames = { "重新啟動滑鼠", "載入新設定值", "停止執行Script", "進入功能測試模式", 
                 "退出功能測試模式", "關閉所有LED燈號", "開啟所有LED燈號", "關閉單一LED燈號", 
                 "開啟單一LED燈號", "重新讀取LED設定", "切換滑鼠組態設定"};
-                Functions.str = str;
+                Functions.FeatureNames = FeatureNames;
                 string[] FeatureArr = { "00,C4,01", "00,C4,00", "00,C4,02",
                 "00,C4,06,01", "00,C4,06,00", "00,C4,03,03,00", 
                 "00,C4,03,03,01", "00,C4,03,00 ", "00,C4,03,01,", "00,C4,03,03,03", "00,C4,07,"};
